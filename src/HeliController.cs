@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections;
+
+public class HeliController : MonoBehaviour {
+
+	float totalhealth;
+	public float VahicleStartTime;
+	SWS.splineMove VahicleMove;
+	public float Health=100;
+	public GameObject VahicleRagdollType;
+	void Start () 
+	{
+		VahicleMove = GetComponent<SWS.splineMove> ();
+		// Starting health is kept as the base for the health ratio.
+		totalhealth = Health;
+		StartCoroutine (SetInitialRefernces ());
+	}
+
+	IEnumerator SetInitialRefernces()
+	{
+		// The helicopter holds still for VahicleStartTime seconds before following its spline.
+		yield return new WaitForSeconds (VahicleStartTime);
+		VahicleMove.StartMove ();
+	}
+
+	public void ApplyDamage(float damage)
+	{
+		Health -= damage;
+		float health = Health / totalhealth;
+		// At zero or below, it stops moving, spawns the wreck, reports one target kill and removes
+		// itself.
+		if (Health <= 0) {
+			VahicleMove.Stop ();
+			VahicleMove.enabled = false;
+			Instantiate (VahicleRagdollType, transform.position, transform.rotation);
+			ah_InGameController.Instance.PlayerKill ("Target",null);
+			Destroy (gameObject);
+		}
+	}
+
+	public void GameOverIsVahicleNotDestroyed()
+	{
+		ah_InGameController.Instance.MissionFailed ();
+	}
+}

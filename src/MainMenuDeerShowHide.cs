@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections;
+
+public class MainMenuDeerShowHide : MonoBehaviour {
+
+    public SkinnedMeshRenderer DeerObjSkin;
+       
+       void Start () {
+        // Picks up the first child skinned renderer, replacing any one assigned in the inspector.
+        if(transform.GetComponentInChildren<SkinnedMeshRenderer>())
+        {
+            DeerObjSkin = transform.GetComponentInChildren<SkinnedMeshRenderer>();
+        }
+	}
+
+    public void HideDeer () {
+
+        if (DeerObjSkin != null)
+        {
+            DeerObjSkin.enabled = false;
+        }
+    }
+
+	public void ShowDeer()
+	{
+		StartCoroutine (dispalayWait ());
+	}
+
+	IEnumerator dispalayWait()
+	{
+		// Waits 0.3 seconds before showing the model again; HideDeer acts immediately.
+		yield return new WaitForSeconds(0.3f);
+
+		if (DeerObjSkin != null)
+		{
+			DeerObjSkin.enabled = true;
+		}
+	}
+}

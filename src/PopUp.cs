@@ -1,0 +1,231 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PopUp : MonoBehaviour {
+
+	public Text title,msg,buttonText;
+	public string action;
+	public AudioClip clicked,popupSound;
+
+	// Use this for initialization
+	void Start () {
+		Sound(popupSound);
+	}
+	
+	void Sound(AudioClip aud)
+	{
+		if(PlayerPrefs.GetString("Sounds").Equals("True"))
+		{
+			this.GetComponent<AudioSource>().PlayOneShot(aud);		
+		}
+	}
+	
+	public void setPopUp(string label,string des,string btnText,string act)
+	{
+		action = act;
+		title.text = label;
+		msg.text = des;
+		buttonText.text = btnText;
+	}
+	
+	public void PopUpAction()
+	{
+		Sound(clicked);
+	
+		if(action.Equals("quit"))
+		{
+			#if UNITY_ANDROID
+			PlayerPrefs.SetString("NowDate",System.DateTime.Now.ToBinary ().ToString());
+			closePopUp();
+			Application.Quit();
+			#endif
+			
+		}else
+		if(action.Equals("review"))
+		{
+			PlayerPrefs.SetString("Review","Done");
+			
+			Application.OpenURL("https://play.google.com/store/apps/details?id="+Application.identifier);
+			
+			closePopUp();
+		}else
+		if(action.Equals("RewardedVideo"))
+		{
+
+			closePopUp();
+		}		
+		else
+		if(action.Equals("energyLowForPlay"))
+		{
+			closePopUp();			
+		}		
+		else
+		if(action.Equals("hint"))
+		{
+			PlayerPrefs.SetString("Hint","Done");
+			
+			closePopUp();
+		}else
+		if(action.Equals("sens"))
+		{
+			FindObjectOfType<GamePlayController>().setPauseStatus(false);			
+			closePopUp();
+		}else
+		if(action.Equals("ok"))
+		{
+			closePopUp();
+		}else
+		if(action.Equals("energyPurchase"))
+		{
+			if(PlayerPrefs.GetInt("total_cash")>=100)
+			{
+				if(PlayerPrefs.GetInt("curr_energy")>=10)
+				{
+					setPopUp("Energy FULL", "Enjoy your hunt!","OK","ok");
+				}
+				else
+				{
+					closePopUp();
+				}
+			}
+		}
+		else
+		if(action.Equals("nogold"))
+		{						
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().OpenMenu("GameStore");			
+			FindObjectOfType<InappStore>().GetComponent<InappStore>().showPack("GoldPacks");				
+			
+			closePopUp();			
+		}
+		else
+		if(action.Equals("addreward"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(100);	
+			
+			closePopUp();
+		}		
+		else
+		if(action.Equals("nocash"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().OpenMenu("GameStore");
+			FindObjectOfType<InappStore>().GetComponent<InappStore>().showPack("CashPacks");
+			closePopUp();
+		}		
+		else
+		if(action.Equals("purchaseSeasonAutumn"))
+		{
+			if(PlayerPrefs.GetInt("total_gold") >= 200) 
+			{
+				FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateGold(-200);
+				PlayerPrefs.SetString("autumn","unlocked");			
+
+				closePopUp();
+			}else{
+				GameObject obj = Instantiate(FindObjectOfType<MenuController>().popup) as GameObject;
+				obj.GetComponent<PopUp>().setPopUp("Not Enough Gold", "Do you want to purchase Gold packs?","YES","nogold");
+                obj.transform.SetParent(FindObjectOfType<MenuController>().gameObject.transform, false);
+				
+				closePopUp();					
+			}
+		}	
+		else
+		if(action.Equals("purchaseSeasonSnow"))
+		{
+			if(PlayerPrefs.GetInt("total_gold") >= 200) 
+			{
+				FindObjectOfType<MenuController>().UpdateGold(-200);
+				PlayerPrefs.SetString("snow","unlocked");	
+				closePopUp();
+			}else{
+				GameObject obj = Instantiate(FindObjectOfType<MenuController>().popup) as GameObject;
+				obj.GetComponent<PopUp>().setPopUp("Not Enough Gold", "Do you want to purchase Gold packs?","YES","nogold");
+                obj.transform.SetParent(FindObjectOfType<MenuController>().gameObject.transform, false);
+				
+				closePopUp();					
+			}
+		}
+		else
+		if(action.Equals("addcash200"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(200);	
+			PlayerPrefs.SetString("Login","NotDone");
+
+			closePopUp();
+		}else
+		if(action.Equals("addcash400"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(400);	
+			PlayerPrefs.SetString("Login","NotDone");
+
+			closePopUp();
+		}else
+		if(action.Equals("addcash600"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(600);	
+			PlayerPrefs.SetString("Login","NotDone");
+
+			closePopUp();
+		}else
+		if(action.Equals("addcash800"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(800);	
+			PlayerPrefs.SetString("Login","NotDone");
+
+			closePopUp();
+		}else
+		if(action.Equals("addcash1000"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(1000);	
+			PlayerPrefs.SetString("Login","NotDone");
+
+			closePopUp();
+		}else
+		if(action.Equals("addcash1200"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(1200);	
+			PlayerPrefs.SetString("Login","NotDone");
+
+			closePopUp();
+		}else
+		if(action.Equals("addcash1400"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(1400);	
+			PlayerPrefs.SetString("Login","NotDone");
+
+			closePopUp();
+		}
+		else
+		if(action.Equals("M1911")||action.Equals("MP5")||action.Equals("M4")||
+			action.Equals("Shotgun")||action.Equals("MK 11")||action.Equals("M4A 1"))
+		{
+			FindObjectOfType<MenuController>().GetComponent<MenuController>().OpenMenu("GunStore");
+			FindObjectOfType<GunStore>().GetComponent<GunStore>().openGunName(action);
+			closePopUp();
+		}
+		else
+		if(action.Equals("PolicyYes"))
+		{
+			PlayerPrefs.SetFloat("PolicyAgreed",1);
+		}
+		else
+		if(action.Equals("RemoveAds"))
+		{			
+			action = string.Empty;
+			closePopUp();
+		}
+		
+		
+	}	
+	
+	public void closePopUp()
+	{
+		if(action.Equals("sens"))
+		{
+			FindObjectOfType<GamePlayController>().setPauseStatus(false);
+			Destroy(gameObject);
+		}else
+		{
+			Destroy(gameObject);
+		}
+	}
+}
