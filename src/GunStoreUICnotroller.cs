@@ -149,6 +149,28 @@ public class GunStoreUICnotroller : MonoBehaviour {
         return _FinalTimeInString;
     }
 
+    /// <summary>
+    /// Shows the named gun, keeping the arrow index and arrows in step with it.
+    /// </summary>
+    public void openGunName(string GunName)
+    {
+        for (int i = 0; i < WeaponArray.Length; i++)
+        {
+            if (WeaponArray[i].gameObject.name.Equals(GunName))
+            {
+                weaponArrayIndex = i;
+            }
+        }
+        leftArrow.SetActive(weaponArrayIndex > 0);
+        rightArrow.SetActive(weaponArrayIndex < WeaponArray.Length - 1);
+        UpdateCurrentGunUI(GunName);
+    }
+
+    public void getDataForGun(string gunType, string gunName)
+    {
+        openGunName(gunName);
+    }
+
     public void LeftSelectionPressed()
     {
         rightArrow.SetActive(true);

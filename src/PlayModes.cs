@@ -20,7 +20,7 @@ public class PlayModes : MonoBehaviour {
 	public Sprite sunnyIcon,cloudyIcon;
 	public Button SniperSeriesBtn;
 	public Button AssaultSeriesBtn;
-	public GunStore GS;
+	public GunStoreUICnotroller GS;
 	public MenuController GC;
 	public GameObject LoadingObj;
 	string gunName,seriesName;
@@ -42,7 +42,7 @@ public class PlayModes : MonoBehaviour {
 	
 	// Use this for initialization
 	public void Start () {
-		GS = FindObjectOfType<GunStore>().GetComponent<GunStore>();
+		GS = FindObjectOfType<GunStoreUICnotroller>().GetComponent<GunStoreUICnotroller>();
 		GC = FindObjectOfType<MenuController>().GetComponent<MenuController>();
 
 		// Resources.Load returns null for a missing asset, and txt.text then throws. Both series

@@ -199,7 +199,7 @@ public class PopUp : MonoBehaviour {
 			action.Equals("Shotgun")||action.Equals("MK 11")||action.Equals("M4A 1"))
 		{
 			FindObjectOfType<MenuController>().GetComponent<MenuController>().OpenMenu("GunStore");
-			FindObjectOfType<GunStore>().GetComponent<GunStore>().openGunName(action);
+			FindObjectOfType<GunStoreUICnotroller>().GetComponent<GunStoreUICnotroller>().openGunName(action);
 			closePopUp();
 		}
 		else

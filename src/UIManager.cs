@@ -34,7 +34,7 @@ public class UIManager : MonoBehaviour
 
     #endregion
     public MenuController GC;
-    public GunStore GS;
+    public GunStoreUICnotroller GS;
     public GameObject LoadingObj, Loadingother;
     public GameObject PrimaryUIObj, DailyUIObj, SupportUIObj;
     public UIEffects Effects;
@@ -61,7 +61,7 @@ public class UIManager : MonoBehaviour
         if (!GC)
             GC = FindObjectOfType<MenuController>();
         if (!GS)
-            GS = FindObjectOfType<GunStore>();
+            GS = FindObjectOfType<GunStoreUICnotroller>();
         if (!Effects)
             Effects = FindObjectOfType<UIEffects>();
         // Seeds first-run progress for both maps so the key lookups below never read the default
