@@ -101,6 +101,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+
         public Component GetComponent(Type type)
         {
             return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);

@@ -51,6 +51,9 @@ namespace UnityEngine
 
         public static void ApplicationPause(bool paused) { Engine.SendAll("OnApplicationPause", paused); }
 
+        /// <summary>The active objects of the loaded scene (and those kept across loads) that have no parent.</summary>
+        public static GameObject[] Roots() { return Engine.LiveObjects().Where(g => g.transform.parent is null).ToArray(); }
+
         public static bool QuitRequested { get { return Engine.quit; } }
         public static List<string> Errors { get { return Engine.errors; } }
         public static List<string> OpenedURLs { get { return Engine.urls; } }
