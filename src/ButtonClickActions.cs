@@ -147,7 +147,7 @@ public class ButtonClickActions : MonoBehaviour {
 			GC.UpdateXP (10);
 		}else if(btn_type=="energy")
 		{
-
+			GC.UpdateEnergy (1);
 		}else if(btn_type=="back")
 		{
 			click ();
@@ -169,9 +169,11 @@ public class ButtonClickActions : MonoBehaviour {
 		}
         else if (btn_type == "NextMap")
         {
+            GC.NextMap();
         }
         else if (btn_type == "PreviousMap")
         {
+            GC.PreviousMap();
         }
 	}
 }

@@ -248,7 +248,7 @@ public class GamePlayController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes the running score into "LevelBonus", overwriting whatever addBonus added.
+	/// Writes the running bonus into "LevelBonus", overwriting whatever addBonus added.
 	/// </summary>
 	public void addScoreBonus(int score,int bonus)
 	{
@@ -257,7 +257,7 @@ public class GamePlayController : MonoBehaviour {
 		scoreTxt.text = myScore.ToString ();
 		PlayerPrefs.SetInt ("PlayerGameScore", myScore);
 
-		PlayerPrefs.SetInt ("LevelBonus", myScore);
+		PlayerPrefs.SetInt ("LevelBonus", myBonus);
 	}
 
 	/// <summary>

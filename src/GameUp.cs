@@ -254,9 +254,11 @@ public class GameUp : MonoBehaviour {
         GameC = FindObjectOfType<MenuController>();
         if (PlayerPrefs.GetString("GameStatus").Equals("GameUp"))
         {
+            StartCoroutine(ShowMissionComplete(PlayerPrefs.GetInt("PlayerGameScore"), PlayerPrefs.GetInt("LevelBonus"), PlayerPrefs.GetInt("CashReward")));
         }
         else if (PlayerPrefs.GetString("GameStatus").Equals("GameOver"))
         {
+            StartCoroutine(GameOver(PlayerPrefs.GetInt("PlayerGameScore"), PlayerPrefs.GetInt("LevelBonus")));
         }
        
         // Counts each time this screen starts. reset() uses this count to decide when to ask for a
@@ -276,9 +278,10 @@ public class GameUp : MonoBehaviour {
     public void collectReward()
     {
         // Only the score is multiplied by counter. Cash is the stored cash reward plus the level
-        // bonus, and gold is paid as stored.
+        // bonus, and gold and XP are paid as stored.
         GameC.UpdateCash(PlayerPrefs.GetInt("CashReward") + PlayerPrefs.GetInt("LevelBonus"));
         GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward"));
+        GameC.UpdateXP(PlayerPrefs.GetInt("XpReward"));
         GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore") * counter);
         GamePlayController.isOver = false;
         reset();
@@ -327,9 +330,9 @@ public class GameUp : MonoBehaviour {
     }
     private void AdsManager_Instance_OnRewardedVideoCallBack(RewardVideoResults _result, RewardType _rewardType, int _valueOfReward)
     {
-        if (_rewardType.Equals("doubleReward"))
+        if (_rewardType == RewardType.doubleReward)
         {
-            MenuController menuController = FindObjectOfType<MenuController>();
+            doubleReward(_result.ToString());
         }
         AdsManager.Instance.OnRewardedVideoCallBack -= AdsManager_Instance_OnRewardedVideoCallBack;
     }

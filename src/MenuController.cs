@@ -295,7 +295,7 @@ public class MenuController : MonoBehaviour
         TextAsset asset = Resources.Load("CustomData/PlayerLevels") as TextAsset;
         readingXmlData(asset.text);
 
-        // OpenTask is empty, so this call has no effect.
+        // Hides every task entry until a Tasks button opens one.
         OpenTask(string.Empty);
 
         setHeaderUI("cash", 0);
@@ -322,7 +322,7 @@ public class MenuController : MonoBehaviour
         }
         else
         {            
-            OpenMenu("MainMenu");
+            SetInitialReference();
         }
 
         QualitySettings.vSyncCount = 0;
@@ -346,8 +346,7 @@ public class MenuController : MonoBehaviour
         if (!PlayerPrefs.HasKey("Level_Completed") || PlayerPrefs.GetString("Level_Completed").Equals("NotSet"))
         {
             PlayerPrefs.SetString("Level_Completed", "NotSet");
-            // This writes "Level2_Complete", but the next check reads "Level2_Completed".
-            PlayerPrefs.SetString("Level2_Complete", "false");
+            PlayerPrefs.SetString("Level2_Completed", "false");
             OpenMenu("MainMenu");
         }
         else if (!PlayerPrefs.GetString("Level2_Completed").Equals("true"))
@@ -390,7 +389,6 @@ public class MenuController : MonoBehaviour
             }
         }
 
-        // Only cash counts up here; gold updates set flags that this loop never reads.
         if (isCounter)
         {
             timerCash += Time.deltaTime;
@@ -418,6 +416,26 @@ public class MenuController : MonoBehaviour
                     CashEffect.Stop();
                 }
             }
+
+            if (isGoldUpdated)
+            {
+                if (timerGold >= 0.0001f)
+                {
+                    timerGold = 0;
+                    goldCurrent += 10;
+                    goldTxt.color = Color.cyan;
+                    goldTxt.text = goldCurrent.ToString();
+                }
+                if (goldCurrent >= goldTarget)
+                {
+                    isGoldUpdated = false;
+                    setHeaderUI("gold", goldValue);
+                    goldTxt.color = Color.white;
+                    goldTarget = 0;
+                    goldValue = 0;
+                    GoldEffect.Stop();
+                }
+            }
         }
 
         if (currentAlphaObj && currentAlphaObj.alpha != nextTargetAlpha)
@@ -433,7 +451,10 @@ public class MenuController : MonoBehaviour
 
     public void OpenTask(string name)
     {
-
+        foreach (GameObject task in Tasks)
+        {
+            task.SetActive(task.name == name);
+        }
     }
 
     /// <summary>
@@ -627,12 +648,15 @@ public class MenuController : MonoBehaviour
 
     public void UpdateEnergy(int inc)
     {
-
+        PlayerPrefs.SetInt("curr_energy", PlayerPrefs.GetInt("curr_energy") + inc);
+        currentEnergy = PlayerPrefs.GetInt("curr_energy");
+        TotalEnergy = PlayerPrefs.GetInt("total_energy");
+        energyBar.fillAmount = (float)currentEnergy / (float)TotalEnergy;
     }
 
     public void UpdateXP(int inc)
     {
-
+        setHeaderUI("xp", inc);
     }
 
     public void UpdateLevel(int inc)

@@ -57,7 +57,6 @@ public class PauseMenu : MonoBehaviour
 
     public void SetSliderValue()
     {
-        // MouseLooking reads "sens", not this key.
-        PlayerPrefs.SetFloat("sens_xMouseSensitivity", slider.value);
+        PlayerPrefs.SetFloat("sens", slider.value);
     }
 }

@@ -74,6 +74,14 @@ public class UIManager : MonoBehaviour
             PlayerPrefs.SetInt("GlasgowPrimary_Level", 1);
         if (!PlayerPrefs.HasKey("FavelaPrimary_Level"))
             PlayerPrefs.SetInt("FavelaPrimary_Level", 1);
+        foreach (string season in new[] { "Glasgow", "Favela" })
+            foreach (string series in new[] { "Daily", "Support" })
+            {
+                if (!PlayerPrefs.HasKey(season + series + "_LevelComp"))
+                    PlayerPrefs.SetInt(season + series + "_LevelComp", 2);
+                if (!PlayerPrefs.HasKey(season + series + "_Level"))
+                    PlayerPrefs.SetInt(season + series + "_Level", 1);
+            }
         if (!PlayerPrefs.HasKey("GPSeries"))
             PlayerPrefs.SetString("GPSeries", "Primary");
         if (!PlayerPrefs.HasKey("GPSeason"))
@@ -94,6 +102,7 @@ public class UIManager : MonoBehaviour
             GameData = FindObjectOfType<GameDataReader>();
 
         DrawUI(PlayerPrefs.GetString("GPSeason"), PlayerPrefs.GetString("GPSeries"), level);
+        dailyMissionSetting();
     }
     public void RemeveAds()
     {
@@ -108,19 +117,27 @@ public class UIManager : MonoBehaviour
 
     private void AdsManager_Instance_OnItemPurchased(bool _result, string _productID)
     {
-        // Only a successful purchase of this product id stores the flag. Failures and other
-        // products are ignored.
+        // Only a successful purchase of one of these product ids stores its flag. Failures and
+        // other products are ignored.
         if (_result && _productID.Equals("remove_ads"))
         {
             PlayerPrefs.SetString("RemoveAds", "true");
             AdsManager.Instance.SetEvent("RemoveAds");
+        }
+        else if (_result && _productID.Equals(Constants.SKU_UL))
+        {
+            PlayerPrefs.SetString("UnlockAll", "Secessfull");
         }
         AdsManager.Instance.OnItemPurchased -= AdsManager_Instance_OnItemPurchased;
     }
 
     public void UnlockAll()
     {
-
+        if (AdsManager.Instance)
+        {
+            AdsManager.Instance.OnItemPurchased += AdsManager_Instance_OnItemPurchased;
+            AdsManager.Instance.PurchaseProduct(Constants.SKU_UL);
+        }
     }
 
     public void SetLevelAccordingToMap()

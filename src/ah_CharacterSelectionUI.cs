@@ -24,8 +24,7 @@ public class ah_CharacterSelectionUI : MonoBehaviour {
     }
     
     /// <summary>
-    /// Activates the model whose GameObject name equals PlayerName; nothing here deactivates the
-    /// others. Buy shows when "&lt;name&gt;Status" is not "Unlocked", Equip shows only for an
+    /// Activates only the model whose GameObject name equals PlayerName. Buy shows when "&lt;name&gt;Status" is not "Unlocked", Equip shows only for an
     /// unlocked character that is not already equipped.
     /// </summary>
     public void UpdatePlayerStatus ( string PlayerName ) {
@@ -33,6 +32,7 @@ public class ah_CharacterSelectionUI : MonoBehaviour {
         PlayerNameText.text = PlayerName;
 
         for ( int i = 0 ; i < AllPlayers.Length ; i++ ) {
+            AllPlayers[ i ].SetActive(false);
             if ( AllPlayers[ i ].gameObject.name.Equals(PlayerName) ) {
                 AllPlayers[ i ].SetActive(true);
                 if ( PlayerPrefs.GetString(PlayerName + "Status").Equals("Unlocked") ) {
@@ -68,7 +68,7 @@ public class ah_CharacterSelectionUI : MonoBehaviour {
                 break;
 
             case "john_Tayler":
-                idtoSend = "john_Tayler";
+                idtoSend = "John Tayler";
                 break;
 
             case "jacob":
@@ -87,6 +87,19 @@ public class ah_CharacterSelectionUI : MonoBehaviour {
         if ( ref_ButtonClickActions != null ) {
             ref_ButtonClickActions.click();
         }
+        SetCurrentIndex();
+        if ( AdsManager.Instance ) {
+            AdsManager.Instance.OnItemPurchased += AdsManager_Instance_OnItemPurchased;
+            AdsManager.Instance.PurchaseProduct(INAPPStrings(AllPlayers[ Index ].gameObject.name));
+        }
+    }
+
+    void AdsManager_Instance_OnItemPurchased ( bool _result , string _productID ) {
+        if ( _result && _productID.Equals(INAPPStrings(AllPlayers[ Index ].gameObject.name)) ) {
+            PlayerPrefs.SetString(INAPPStrings(_productID) + "Status" , "Unlocked");
+            UpdatePlayerStatus(INAPPStrings(_productID));
+        }
+        AdsManager.Instance.OnItemPurchased -= AdsManager_Instance_OnItemPurchased;
     }
 
     public void EquipBtnClicked ( ) {

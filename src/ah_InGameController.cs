@@ -175,9 +175,8 @@ public class ah_InGameController : MonoBehaviour {
 
     //Mission Completed
     public void MissionComplete ( ) {
-        // The two flags are checked here but not set in this class; the result coroutine guards
-        // only as far as other code sets them.
         if ( !levelFailed && !levelComplete ) {
+            levelComplete = true;
             StartCoroutine(OnGameUp());
         }
     }
@@ -185,6 +184,7 @@ public class ah_InGameController : MonoBehaviour {
     //Mission Fail
     public void MissionFailed ( ) {
         if ( !levelFailed && !levelComplete ) {
+            levelFailed = true;
             StartCoroutine(OnGameOver());
         }
     }

@@ -353,5 +353,7 @@ public class LevelData
 	public void okbtn()
 	{
 		GemsCollectPopUp.SetActive (false);
+		PlayerPrefs.SetInt ("Gems", PlayerPrefs.GetInt ("Gems") + 1);
+		ah_InGameController.Instance.MissionComplete ();
 	}
 }

@@ -16,6 +16,7 @@ public class ah_PeopleSpawner : MonoBehaviour {
 	int LastSpawnPoint=-1;
 	bool isSpawned;
 	GameObject NPCInstance;
+	List<GameObject> SpawnedObjects = new List<GameObject>();
 	// Use this for initialization
 	void Start () 
 	{
@@ -24,7 +25,7 @@ public class ah_PeopleSpawner : MonoBehaviour {
 
 	/// <summary>
 	/// Waits Delay seconds, then until the on-screen count is below the controller's maximum. It
-	/// then spawns one NPC.
+	/// then spawns one NPC, and spawns again after SpawnDelay.
 	/// </summary>
 	IEnumerator Spawn(float Delay)
 	{
@@ -53,13 +54,20 @@ public class ah_PeopleSpawner : MonoBehaviour {
 		}
 		// Nothing here lowers this count. Reaching the maximum makes every spawner wait.
 		ah_InGameController.Instance.totalSpawnerOnScreen++;
+		SpawnedObjects.Add (NPCInstance);
+		StartCoroutine (Spawn (SpawnDelay));
 	}
 
 	public void DisableSpawnedObjects()
 	{
+		StopAllCoroutines ();
+		foreach (GameObject item in SpawnedObjects) {
+			item.SetActive (false);
+		}
 	}
 
 	public void EnableSpwaner()
 	{
+		StartCoroutine (Spawn (SpawnDelay));
 	}
 }

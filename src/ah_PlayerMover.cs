@@ -65,5 +65,6 @@ public class ah_PlayerMover : MonoBehaviour {
 
 	void PlayerInputs(bool inputs)
 	{
+		GetComponentInChildren<MouseLooking> (true).enabled = inputs;
 	}
 }

@@ -9,7 +9,7 @@ public class ah_UserDataController : MonoBehaviour {
 
 	public void UnArmedMeleeFight()
 	{
-
+		DisableAllWeapons ();
 	}
 
 	/// <summary>
@@ -68,7 +68,7 @@ public class ah_UserDataController : MonoBehaviour {
 
 	public void SetIdToCombo()
 	{
-		
+		comboId = previousId;
 	}
 
 	public int GetComboID()
