@@ -129,7 +129,6 @@ public static class GameScenes
         Add<GameDataReader>("GameDataReader");
         Add<GunStoreController>("GunStoreController");
         Add<ah_CharacterSelection>("CharacterSelection Data");
-        Add<PlayerLevels>("PlayerLevels");
         Add<UIEffects>("UIEffects");
         GameObject canvas = Go("Canvas");
 
@@ -151,6 +150,7 @@ public static class GameScenes
         menu.mapDetails = new[] { "Glasgow: clear the old docks of armed gangs", "Favela: take back the hillside streets" };
         Fill(menu);
 
+        Add<PlayerLevels>("PlayerLevels");
         CheckDailyBonuns bonus = menu.gameObject.AddComponent<CheckDailyBonuns>();
         DailyBonusUiController daily = Add<DailyBonusUiController>("DailyBonus", canvas, false);
         bonus.DailyBonus = daily.gameObject;

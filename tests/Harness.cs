@@ -45,3 +45,14 @@ public static class Game
 
     public static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 }
+
+public static class Repo
+{
+    /// <summary>A path inside the checkout, found upward from the test assembly.</summary>
+    public static string Path(string relative)
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!Directory.Exists(System.IO.Path.Combine(dir, "stubs"))) dir = System.IO.Path.GetDirectoryName(dir.TrimEnd('/'));
+        return System.IO.Path.Combine(dir, relative);
+    }
+}
