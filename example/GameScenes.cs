@@ -318,7 +318,7 @@ public static class GameScenes
         Fill(levels, canvas);
 
         ah_UserDataController userData = Add<ah_UserDataController>("UserData", player);
-        userData.Weapons = Objects(userData.gameObject, new[] { "Knife", "Rifle SVD", "Rifle AWM" });
+        userData.Weapons = Objects(userData.gameObject, new[] { "Knife", "SVD", "AWM" });
 
         ah_PeopleSpawnManager people = Add<ah_PeopleSpawnManager>("PeopleSpawnManager", world);
         GameObject civilian = Prefab(Go("Civilian"));
@@ -340,7 +340,7 @@ public static class GameScenes
         heli.VahicleRagdollType = Prefab(Go("HeliWreck"));
         heli.gameObject.AddComponent<SWS.splineMove>().waypoints = new[] { Point("HeliPoint1", world, 0, 50), Point("HeliPoint2", world, 50, 50) };
 
-        Add<ah_ItemPickable>("Rifle AWM", world).gameObject.AddComponent<BoxCollider>();
+        Add<ah_ItemPickable>("AWM", world).gameObject.AddComponent<BoxCollider>();
         Add<ah_MoneyCollect>("Money", world);
         RemoveBody body = Add<RemoveBody>("Body", world);
         body.GunPickup = Go("GunPickup", body.gameObject);

@@ -10,7 +10,7 @@ public class FPSPlayer : MonoBehaviour
 
 public class WeaponBehavior : MonoBehaviour
 {
-    /// <summary>The selected weapon; the first weapon to wake until one is selected.</summary>
+    /// <summary>The first weapon to wake.</summary>
     public static WeaponBehavior instance;
     public float damage = 50;
     public bool haveWeapon;
@@ -34,8 +34,6 @@ public class PlayerWeapons : MonoBehaviour
         currentWeapon = weapon;
         for (int i = 0; i < weaponOrder.Length; i++)
             weaponOrder[i].gameObject.SetActive(i == weapon - 1);
-        if (weapon >= 1 && weapon <= weaponOrder.Length)
-            WeaponBehavior.instance = weaponOrder[weapon - 1];
     }
 }
 
