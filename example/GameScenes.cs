@@ -109,6 +109,7 @@ public static class GameScenes
         Add<AdsManager>("AdsManager");
         Add<NotificationManager>("NotificationManager");
         Add<PlayServiceStartup>("PlayServiceStartup");
+        Add<GameControllerSingleton>("GameControllerSingleton");
     }
 
     static GameObject LoadingPrefab()

@@ -23,4 +23,21 @@ public class StartupTests
         Assert.Equal("NotSet", PlayerPrefs.GetString("Level_Completed"));
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void MistakesAreReportedAndTheGameGoesOn()
+    {
+        Game.Menu();
+        Assert.StartsWith("unknown command 'jump'", Commands.Run("jump"));
+        Assert.Equal("error: UIManager has no public method Fly()", Commands.Run("click UIManager.Fly"));
+        Assert.Equal("error: no component type 'Nobody'", Commands.Run("click Nobody.Move"));
+        Assert.StartsWith("error:", Commands.Run("enter Nobody Player"));
+        Assert.StartsWith("error:", Commands.Run("click MenuController.UpdateCash lots"));
+        Commands.Run("click MenuController.UpdateCash 50");
+        Host.Run(0.2f);
+        Assert.Equal(1050, PlayerPrefs.GetInt("total_cash"));
+        Assert.Contains("cashTxt  text=\"1050\"", Commands.Run("show MenuController"));
+        Assert.Contains("total_cash = 1050", Commands.Run("prefs"));
+        Assert.Equal("MainMenu", Commands.Run("scene"));
+    }
 }
