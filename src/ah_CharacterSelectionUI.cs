@@ -24,7 +24,8 @@ public class ah_CharacterSelectionUI : MonoBehaviour {
     }
     
     /// <summary>
-    /// Activates only the model whose GameObject name equals PlayerName. Buy shows when "&lt;name&gt;Status" is not "Unlocked", Equip shows only for an
+    /// Activates only the model whose GameObject name equals PlayerName. Buy shows when
+    /// "&lt;name&gt;Status" is not "Unlocked", Equip shows only for an
     /// unlocked character that is not already equipped.
     /// </summary>
     public void UpdatePlayerStatus ( string PlayerName ) {
