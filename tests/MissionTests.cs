@@ -101,10 +101,10 @@ public class MissionTests
         Kill("Target");
         GameObject wave2 = Current(levels).EnemyWave[1];
         Assert.True(wave2.activeSelf);
-        Assert.False(wave2.GetComponentsInChildren<TerroristController>().Any(t => t.isAlerted));
+        Assert.DoesNotContain(wave2.GetComponentsInChildren<TerroristController>(), t => t.isAlerted);
         Host.Run(2.1f);
         Assert.True(wave2.GetComponentsInChildren<TerroristController>().All(t => t.isAlerted));
-        Assert.False(Current(levels).EnemyWave[0].GetComponentsInChildren<TerroristController>(true).Any(t => t.isAlerted));
+        Assert.DoesNotContain(Current(levels).EnemyWave[0].GetComponentsInChildren<TerroristController>(true), t => t.isAlerted);
 
         Kill("Civilian");
         Assert.Equal(2, levels.totalTargetKilled);
