@@ -61,14 +61,13 @@ namespace UnityEngine
         public bool isTrigger;
     }
 
-    public class SphereCollider : Collider { public float radius = 0.5f; }
+    public class SphereCollider : Collider { }
     public class BoxCollider : Collider { }
 
     public class Collision
     {
         public GameObject gameObject { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public class Rigidbody : Component
@@ -81,7 +80,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material;
     }
 
     public class SkinnedMeshRenderer : Renderer { }

@@ -193,7 +193,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, active = source.active };
+            var copy = new GameObject(source.name) { tag = source.tag, active = source.active };
             map[source] = copy;
             map[source.transform] = copy.transform;
             var st = (RectTransform)source.transform;

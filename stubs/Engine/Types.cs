@@ -129,10 +129,9 @@ namespace UnityEngine
         public static float deltaTime { get { return timeScale / 60f; } }
         public static float time { get { return (float)Engine.time; } }
         public static float timeSinceLevelLoad { get { return (float)Engine.sinceLoad; } }
-        public static int frameCount { get { return Engine.frame; } }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, L, U, Y, UpArrow, DownArrow, LeftArrow, RightArrow, A, B, C, D, E, F, G, H, I, J, K, M, N, O, P, Q, R, S, T, V, W, X, Z }
+    public enum KeyCode { None, Escape, L, U, Y }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -140,7 +139,6 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     public static class Input
@@ -181,7 +179,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Log("log: " + message); }
-        public static void LogError(object message) { Engine.Log("error: " + message); }
     }
 
     public static class Application
