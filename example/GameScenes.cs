@@ -313,6 +313,13 @@ public static class GameScenes
         levels.Player = player;
         levels.Shield = Go("Shield", world).AddComponent<ParticleSystem>();
         levels.playerWeapons = weapons.weaponOrder;
+        levels.tutorialObjects = Objects(canvas, new[] { "TutorialArrow", "TutorialText" });
+        levels.tutorialIndicators = new[] { "FireIndicator", "ZoomIndicator" }.Select(n =>
+        {
+            Image indicator = Go(n, canvas).AddComponent<Image>();
+            Go("Hand", indicator.gameObject, false);
+            return indicator;
+        }).ToArray();
         GameObject nextWeapon = Prefab(Go("NextWeapon"));
         ParticleSystem gems = Prefab(Go("Gems")).AddComponent<ParticleSystem>();
         levels.TotalLevel = Enumerable.Range(1, Levels).Select(n => Level(n, world, nextWeapon, gems)).ToArray();

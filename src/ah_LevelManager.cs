@@ -84,6 +84,7 @@ public class LevelData
 		if (PlayerPrefs.GetString ("TutorialShown", "false") == "false") {
 			//TUTORIAL SHOW
 			UIController.Instance.ShowTurorial ();
+			StartCoroutine (tutorialGuide ());
 		} else {
 			StartCoroutine(ah_InGameController.Instance.ShowStarterPopUp());
 		}

@@ -48,6 +48,13 @@ public class MissionTests
         Assert.True(UIController.Instance.TutorialPanel.activeSelf);
         Assert.Equal("true", PlayerPrefs.GetString("TutorialShown"));
         Assert.False(Current(levels).Level.activeSelf);
+        Host.Run(2);
+        Assert.True(levels.tutorialObjects.All(o => o.activeSelf));
+        Assert.Equal(1f, levels.tutorialIndicators[0].fillAmount);
+        Assert.False(levels.tutorialIndicators[1].transform.GetChild(0).gameObject.activeSelf);
+        Host.Run(9);
+        Assert.Equal(1f, levels.tutorialIndicators[1].fillAmount);
+        Assert.DoesNotContain(levels.tutorialObjects, o => o.activeSelf);
 
         Game.Do("click ah_LevelManager.ContinueBtn");
         Host.Step();
