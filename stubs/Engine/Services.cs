@@ -25,6 +25,11 @@ namespace UnityEngine
         static void Set(string key, object value)
         {
             values[key] = JsonSerializer.SerializeToElement(value);
+            Save();
+        }
+
+        static void Save()
+        {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(values, new JsonSerializerOptions { WriteIndented = true }));
         }
@@ -52,7 +57,7 @@ namespace UnityEngine
 
         public static void DeleteKey(string key)
         {
-            if (values.Remove(key)) File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
+            if (values.Remove(key)) Save();
         }
 
         /// <summary>Every saved key and value, for the host's prefs command.</summary>
