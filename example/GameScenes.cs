@@ -17,7 +17,7 @@ public static class GameScenes
     public static readonly string[] Menus = { "MainMenu", "MapSelection", "MissionSelection", "CharacterSelection", "SkinPage", "GunStore", "Settings", "Tasks", "MoreGames", "GameStore", "SeasonSelection" };
     public static readonly string[] Players = { "John Tayler", "Jacob", "Dylan Stone", "Mark Steel" };
     public static readonly string[] Rifles = { "Rifle M20", "Rifle SVD", "Rifle AWM", "Rifle AS50B" };
-    public const int Levels = 15;
+    public const int Levels = 25;
 
     public static void Register()
     {
@@ -343,7 +343,7 @@ public static class GameScenes
             };
         }
 
-        HeliController heli = Add<HeliController>("Helicopter", world);
+        HeliController heli = Add<HeliController>("Helicopter", levels.TotalLevel[0].EnemyWave[0]);
         heli.VahicleStartTime = 5;
         heli.VahicleRagdollType = Prefab(Go("HeliWreck"));
         heli.gameObject.AddComponent<SWS.splineMove>().waypoints = new[] { Point("HeliPoint1", world, 0, 50), Point("HeliPoint2", world, 50, 50) };
@@ -363,7 +363,8 @@ public static class GameScenes
 
     /// <summary>
     /// Level n: two waves of two enemies (the second alerted), a hostage on levels 1 and 2, wave
-    /// objects on level 3, a sniper level 4 and an innocent-kill level 5.
+    /// objects on level 3, a sniper level 4 and an innocent-kill level 5. The helicopter is one
+    /// more target in level 1's first wave.
     /// </summary>
     static ah_LevelManager.LevelData Level(int n, GameObject world, GameObject nextWeapon, ParticleSystem gems)
     {

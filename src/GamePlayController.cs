@@ -111,8 +111,13 @@ public class GamePlayController : MonoBehaviour {
 		progressTxt.text = value + " Enemies left";
 	}
 
+	/// <summary>
+	/// Every hit after death calls this again; once the game is over it does nothing more.
+	/// </summary>
 	public void PlayerDead()
 	{
+		if (isOver)
+			return;
 		isGameStarted = false;
 		StartCoroutine (OnGameOver ());
 	}

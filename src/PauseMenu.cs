@@ -31,7 +31,7 @@ public class PauseMenu : MonoBehaviour
         else if (name.Equals("replay"))
         {
             Time.timeScale = 1;
-            ah_InGameController.Instance.LoadingScreen("Favela_Scene");
+            ah_InGameController.Instance.LoadingScreen(Application.loadedLevelName);
 
             if (AdsManager.Instance)
             {

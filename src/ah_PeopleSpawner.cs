@@ -24,16 +24,12 @@ public class ah_PeopleSpawner : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Waits Delay seconds, then until the on-screen count is below the controller's maximum. It
-	/// then spawns one NPC, and spawns again after SpawnDelay.
+	/// Waits Delay seconds, picks a point, then waits until the on-screen count is below the
+	/// controller's maximum. It then spawns one NPC, and spawns again after SpawnDelay.
 	/// </summary>
 	IEnumerator Spawn(float Delay)
 	{
 		yield return new WaitForSeconds (Delay);
-		while (ah_InGameController.Instance.totalSpawnerOnScreen >= ah_InGameController.Instance.MaximumPeopleSpawn) 
-		{
-			yield return new WaitForSeconds (0.5f);
-		}
 		int randomPoint=(int)Random.Range(0,ItemToSpawn.SpwanPosition.Length);
 		int randomObject=(int)Random.Range(0,ItemToSpawn.SpawnObject.Length);
 		// Rerolls until the point differs from the previous one. The first roll always passes
@@ -44,6 +40,12 @@ public class ah_PeopleSpawner : MonoBehaviour {
 				yield return new WaitForSeconds(0.2f);
 			}
 		}
+		// Nothing yields between this check and the count's increment, so two spawners can't both
+		// pass it for the last free place.
+		while (ah_InGameController.Instance.totalSpawnerOnScreen >= ah_InGameController.Instance.MaximumPeopleSpawn) 
+		{
+			yield return new WaitForSeconds (0.5f);
+		}
 		LastSpawnPoint = randomPoint;
 		NPCInstance=Instantiate (ItemToSpawn.SpawnObject [randomObject], ItemToSpawn.SpwanPosition[randomPoint].position, ItemToSpawn.SpwanPosition[randomPoint].rotation)as GameObject;
 		NPCInstance.gameObject.SetActive (true);
@@ -52,7 +54,8 @@ public class ah_PeopleSpawner : MonoBehaviour {
 		} else {
 			print ("Path area for people is not set");
 		}
-		// Nothing here lowers this count. Reaching the maximum makes every spawner wait.
+		// DisableSpawnedObjects lowers this count again. Reaching the maximum makes every spawner
+		// wait.
 		ah_InGameController.Instance.totalSpawnerOnScreen++;
 		SpawnedObjects.Add (NPCInstance);
 		StartCoroutine (Spawn (SpawnDelay));
@@ -64,6 +67,8 @@ public class ah_PeopleSpawner : MonoBehaviour {
 		foreach (GameObject item in SpawnedObjects) {
 			item.SetActive (false);
 		}
+		ah_InGameController.Instance.totalSpawnerOnScreen -= SpawnedObjects.Count;
+		SpawnedObjects.Clear ();
 	}
 
 	public void EnableSpwaner()

@@ -17,7 +17,7 @@ public class MissionSelectionTests
     {
         Game.Menu();
         UIManager ui = Selection();
-        Assert.Equal("1/15", ui.LEVEL.text);
+        Assert.Equal("1/25", ui.LEVEL.text);
         Assert.Equal("Eliminate 3 targets before time runs out", ui.OBJECTIVE.text);
         Assert.Equal("125", ui.CASH.text);
         Assert.Equal("12", ui.GOLD.text);
@@ -49,15 +49,39 @@ public class MissionSelectionTests
         Host.LoadScene(1);
         Host.Step();
         UIManager ui = Game.Find<UIManager>();
-        Assert.Equal("3/15", ui.LEVEL.text);
+        Assert.Equal("3/25", ui.LEVEL.text);
         Game.Do("click UIManager.nextLevel");
-        Assert.Equal("1/15", ui.LEVEL.text);
+        Assert.Equal("1/25", ui.LEVEL.text);
         Assert.Equal(1, PlayerPrefs.GetInt("GlasgowPrimary_Level"));
         Game.Do("click UIManager.nextLevel");
-        Assert.Equal("2/15", ui.LEVEL.text);
+        Assert.Equal("2/25", ui.LEVEL.text);
         Game.Do("click UIManager.prevLevel");
         Game.Do("click UIManager.prevLevel");
-        Assert.Equal("3/15", ui.LEVEL.text);
+        Assert.Equal("3/25", ui.LEVEL.text);
+    }
+
+    [Fact]
+    public void TheLastLevelsTheProgressCapsOpenShowAndPlay()
+    {
+        Game.Fresh();
+        PlayerPrefs.SetInt("GlasgowPrimary_LevelComp", 26);
+        PlayerPrefs.SetInt("GlasgowSupport_LevelComp", 26);
+        Host.LoadScene(1);
+        Host.Run(1);
+        UIManager ui = Game.Find<UIManager>();
+        Assert.Equal("25/25", ui.LEVEL.text);
+        Assert.Equal("Eliminate 3 targets before time runs out", ui.OBJECTIVE.text);
+        Game.Do("click UIManager.Draw Support");
+        Assert.Equal("25/25", ui.LEVEL.text);
+        Assert.Equal(" ", ui.LEVEL_STATUS.text);
+        Game.Do("click UIManager.PlayGame");
+        Assert.Equal(787, PlayerPrefs.GetInt("CashReward"));
+        Assert.Equal(140, PlayerPrefs.GetInt("XpReward"));
+        Host.Step();
+        Assert.Equal(24, Game.Find<ah_LevelManager>().currentLevel);
+        Game.Do("click ah_LevelManager.ContinueBtn");
+        Assert.True(Game.Find<ah_LevelManager>().TotalLevel[24].Level.activeSelf);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]

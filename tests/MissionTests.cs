@@ -44,7 +44,7 @@ public class MissionTests
         Assert.Equal(0, levels.currentLevel);
         Assert.Equal(new Vector3(1, 0, 0), levels.Player.transform.position);
         Assert.Equal(new Vector3(1, 0, 1), levels.Shield.transform.position);
-        Assert.Equal("Total Target 4", levels.totalTargetLeftText.text);
+        Assert.Equal("Total Target 5", levels.totalTargetLeftText.text);
         Assert.True(UIController.Instance.TutorialPanel.activeSelf);
         Assert.Equal("true", PlayerPrefs.GetString("TutorialShown"));
         Assert.False(Current(levels).Level.activeSelf);
@@ -97,15 +97,16 @@ public class MissionTests
     public void KillsAdvanceWavesAndTheLastTargetDropsTheReward()
     {
         ah_LevelManager levels = Mission(1);
-        GameObject enemy = GameObject.Find("Enemy1_1");
-        ah_InGameController.Instance.PlayerKill("Target", enemy.transform);
+        Game.Do("click ah_InGameController.PlayerKill Target, Enemy1_1");
         GameObject reward = GameObject.Find("Reward(Clone)");
         Assert.Null(reward);
         Host.Run(2.1f);
-        Assert.Equal(enemy.transform.position, GameObject.Find("Reward(Clone)").transform.position);
-        Assert.Equal("Total Targets 3", levels.totalTargetLeftText.text);
+        Assert.Equal(GameObject.Find("Enemy1_1").transform.position, GameObject.Find("Reward(Clone)").transform.position);
+        Assert.Equal("Total Targets 4", levels.totalTargetLeftText.text);
 
         Kill("Target");
+        Assert.False(Current(levels).EnemyWave[1].activeSelf);
+        Game.Find<HeliController>().ApplyDamage(100);
         GameObject wave2 = Current(levels).EnemyWave[1];
         Assert.True(wave2.activeSelf);
         Assert.DoesNotContain(wave2.GetComponentsInChildren<TerroristController>(), t => t.isAlerted);
@@ -114,10 +115,11 @@ public class MissionTests
         Assert.DoesNotContain(Current(levels).EnemyWave[0].GetComponentsInChildren<TerroristController>(true), t => t.isAlerted);
 
         Kill("Civilian");
-        Assert.Equal(2, levels.totalTargetKilled);
+        Assert.Equal(3, levels.totalTargetKilled);
         Kill("Target", 2);
+        Assert.Equal("Total Targets 0", levels.totalTargetLeftText.text);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "Gems(Clone)");
         Assert.NotNull(GameObject.Find("NextWeapon(Clone)"));
-        Assert.NotNull(GameObject.Find("Gems(Clone)"));
         Assert.True(levels.GemsCollectPopUp.activeSelf);
         Assert.False(ah_InGameController.Instance.levelComplete);
 
@@ -199,14 +201,14 @@ public class MissionTests
     [Fact]
     public void MissionFailedShowsGameOverAndReturns()
     {
-        Mission(2);
+        Mission(1);
         Game.Do("click HeliController.GameOverIsVahicleNotDestroyed");
         Assert.True(ah_InGameController.Instance.levelFailed);
         Host.Run(4.1f);
         Assert.Equal("Game Over", ah_InGameController.Instance.LevelStatusText.text);
         Assert.True(ah_InGameController.Instance.MissionStatusPopUp.activeSelf);
         Host.Run(2);
-        Assert.Equal("Mission 2 failed. Try again!", ah_InGameController.Instance.LevelStatusMsg.text);
+        Assert.Equal("Mission 1 failed. Try again!", ah_InGameController.Instance.LevelStatusMsg.text);
         Assert.Equal("GameOver", PlayerPrefs.GetString("GameStatus"));
         Host.Run(2.1f);
         Assert.InRange(PlayerPrefs.GetInt("PlayerGameScore"), 50, 74);
@@ -244,7 +246,7 @@ public class MissionTests
         Game.Do("click PauseMenu.SetSliderValue");
         Game.Do("click PauseMenu.ClickButton replay");
         Host.Run(2.5f);
-        Assert.Equal("Favela_Scene", Application.loadedLevelName);
+        Assert.Equal("Glasgow_Scene", Application.loadedLevelName);
         Host.Step();
         Assert.Equal(0.9f, Game.Find<MouseLooking>().sensitivityX);
 
@@ -357,22 +359,26 @@ public class MissionTests
     }
 
     [Fact]
-    public void PeopleSpawnUpToTheLevelsMaximum()
+    public void PeopleSpawnUpToTheLevelsMaximumAndAgainAfterDisableAll()
     {
         Mission(1);
-        Host.Run(20);
+        for (int second = 0; second < 20; second++)
+        {
+            Host.Run(1);
+            Assert.InRange(UnityEngine.Object.FindObjectsOfType<MapMarker>().Length, 0, 3);
+        }
         MapMarker[] people = UnityEngine.Object.FindObjectsOfType<MapMarker>();
         Assert.Equal(3, people.Length);
         Assert.All(people, p => Assert.True(p.enabled));
         Assert.Equal(3, ah_InGameController.Instance.totalSpawnerOnScreen);
         Game.Do("click ah_PeopleSpawnManager.DisableAll");
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<MapMarker>());
-        ah_InGameController.Instance.totalSpawnerOnScreen = 0;
+        Assert.Equal(0, ah_InGameController.Instance.totalSpawnerOnScreen);
         Host.Run(10);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<MapMarker>());
         Game.Do("click ah_PeopleSpawner.EnableSpwaner");
-        Host.Run(4);
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<MapMarker>());
+        Host.Run(20);
+        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<MapMarker>().Length);
     }
 
     [Fact]
@@ -390,7 +396,11 @@ public class MissionTests
         Assert.Equal(0f, damage.HealthBar.fillAmount);
         Assert.Equal("GameOver", PlayerPrefs.GetString("GameStatus"));
         Assert.True(GamePlayController.isOver);
-        Host.Run(10);
+        Host.Run(0.5f);
+        damage.Damage(10);
+        Host.Run(4);
+        Assert.Equal("Mission 1 failed. Try again!", Game.Find<GamePlayController>().LevelStatusMsg.text);
+        Host.Run(6);
         Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
