@@ -354,14 +354,21 @@ public class GunStoreUICnotroller : MonoBehaviour {
     }
 
     /// <summary>
-    /// Credits _valueOfReward whatever _result is. This throws if no MenuController is present, and
-    /// then the handler is never removed.
+    /// Credits _valueOfReward only for a completed video; otherwise VideoNotAvaible opens. Crediting
+    /// throws if no MenuController is present, and then the handler is never removed.
     /// </summary>
     private void AdsManager_Instance_OnRewardedVideoCallBack(RewardVideoResults _result, RewardType _rewardType, int _valueOfReward)
     {
-        MenuController ref_GameController;
-        ref_GameController = FindObjectOfType<MenuController>();
-        ref_GameController.UpdateCash(_valueOfReward);
+        if (_result == RewardVideoResults.completed)
+        {
+            MenuController ref_GameController;
+            ref_GameController = FindObjectOfType<MenuController>();
+            ref_GameController.UpdateCash(_valueOfReward);
+        }
+        else
+        {
+            OpenVideoNotAvaible();
+        }
 
         AdsManager.Instance.OnRewardedVideoCallBack -= AdsManager_Instance_OnRewardedVideoCallBack;
     }

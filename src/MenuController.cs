@@ -245,14 +245,14 @@ public class MenuController : MonoBehaviour
                 PlayerPrefs.SetInt("curr_xp", temp);
                 currentXp = PlayerPrefs.GetInt("curr_xp");
 
-                // The recursive call with 0 only refreshes the label and cannot level up again
-                // unless the new XP still reaches the old target.
-                setHeaderUI("xp", 0);
                 setHeaderUI("lvl", 1);
                 print("HelloSetHeader  " + type + " " + value);
                 // Reloads the table after the level rises so xpNeeded matches the new level.
                 TextAsset asset = Resources.Load("CustomData/PlayerLevels") as TextAsset;
                 readingXmlData(asset.text);
+                // The recursive call with 0 refreshes the label against the new level's target and
+                // levels up again while the carried XP still reaches it.
+                setHeaderUI("xp", 0);
                 nextTargetXp = xpNeeded;
                 xpText.text = currentXp.ToString() + "/" + nextTargetXp.ToString();
                 xpBar.fillAmount = (float)currentXp / (float)nextTargetXp;
@@ -302,6 +302,8 @@ public class MenuController : MonoBehaviour
         setHeaderUI("gold", 0);
         setHeaderUI("lvl", 0);
         setHeaderUI("score", 0);
+        setHeaderUI("xp", 0);
+        UpdateEnergy(0);
         // "GameStatus" is left by the previous game; a result screen is stacked on the mission
         // selection menu.
         if (PlayerPrefs.GetString("GameStatus").Equals("GameUp"))
@@ -648,9 +650,9 @@ public class MenuController : MonoBehaviour
 
     public void UpdateEnergy(int inc)
     {
-        PlayerPrefs.SetInt("curr_energy", PlayerPrefs.GetInt("curr_energy") + inc);
-        currentEnergy = PlayerPrefs.GetInt("curr_energy");
         TotalEnergy = PlayerPrefs.GetInt("total_energy");
+        PlayerPrefs.SetInt("curr_energy", Mathf.Clamp(PlayerPrefs.GetInt("curr_energy") + inc, 0, TotalEnergy));
+        currentEnergy = PlayerPrefs.GetInt("curr_energy");
         energyBar.fillAmount = (float)currentEnergy / (float)TotalEnergy;
     }
 

@@ -28,6 +28,19 @@ public class PopUp : MonoBehaviour {
 		buttonText.text = btnText;
 	}
 	
+	/// <summary>
+	/// Pays the Watch Video reward only for a completed video; the handler removes itself after
+	/// any result.
+	/// </summary>
+	void AdsManager_Instance_OnRewardedVideoCallBack(RewardVideoResults _result, RewardType _rewardType, int _valueOfReward)
+	{
+		if(_result == RewardVideoResults.completed && _rewardType == RewardType.cash)
+		{
+			FindObjectOfType<MenuController>().UpdateCash(_valueOfReward);
+		}
+		AdsManager.Instance.OnRewardedVideoCallBack -= AdsManager_Instance_OnRewardedVideoCallBack;
+	}
+
 	public void PopUpAction()
 	{
 		Sound(clicked);
@@ -51,7 +64,11 @@ public class PopUp : MonoBehaviour {
 		}else
 		if(action.Equals("RewardedVideo"))
 		{
-
+			if(AdsManager.Instance)
+			{
+				AdsManager.Instance.OnRewardedVideoCallBack += AdsManager_Instance_OnRewardedVideoCallBack;
+				AdsManager.Instance.ShowUnityAds_RewardedVideo(RewardType.cash, 100);
+			}
 			closePopUp();
 		}		
 		else

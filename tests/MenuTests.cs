@@ -158,8 +158,16 @@ public class MenuTests
         Game.Do("click ButtonClickActions.actionOfButton xp");
         Assert.Equal("10/100", Game.Text("xpText"));
         Game.Do("click ButtonClickActions.actionOfButton energy");
-        Assert.Equal(11, PlayerPrefs.GetInt("curr_energy"));
-        Assert.Equal(1.1f, Game.Object("energyBar").GetComponent<Image>().fillAmount, 3);
+        Assert.Equal(10, PlayerPrefs.GetInt("curr_energy"));
+        Assert.Equal(1f, Game.Object("energyBar").GetComponent<Image>().fillAmount, 3);
+        Game.Do("click MenuController.UpdateEnergy -13");
+        Assert.Equal(0, PlayerPrefs.GetInt("curr_energy"));
+        Game.Do("click MenuController.UpdateEnergy 7");
+        Host.LoadScene(1);
+        Host.Step();
+        Assert.Equal("10/100", Game.Text("xpText"));
+        Assert.Equal(0.1f, Game.Object("xpBar").GetComponent<Image>().fillAmount, 3);
+        Assert.Equal(0.7f, Game.Object("energyBar").GetComponent<Image>().fillAmount, 3);
         Game.Do("click MenuController.UpdateScore 40");
         Assert.Equal("40", Game.Text("scoreTxt"));
         Game.Do("click MenuController.UpdateLevel 1");
@@ -173,10 +181,10 @@ public class MenuTests
     public void XpPastTheTargetCarriesIntoTheNextLevel()
     {
         Game.Menu();
-        Game.Do("click MenuController.UpdateXP 130");
-        Assert.Equal(30, PlayerPrefs.GetInt("curr_xp"));
-        Assert.Equal(2, PlayerPrefs.GetInt("curr_lvl"));
-        Assert.Equal("30/200", Game.Text("xpText"));
+        Game.Do("click MenuController.UpdateXP 350");
+        Assert.Equal(50, PlayerPrefs.GetInt("curr_xp"));
+        Assert.Equal(3, PlayerPrefs.GetInt("curr_lvl"));
+        Assert.Equal("50/300", Game.Text("xpText"));
     }
 
     [Fact]
@@ -237,6 +245,11 @@ public class MenuTests
         Host.Run(1);
         Assert.Equal(1500, PlayerPrefs.GetInt("total_cash"));
         Assert.Equal("NotDone", PlayerPrefs.GetString("Login"));
+        AdsManager.AnswerPaid = true;
+        Popup("RewardedVideo").PopUpAction();
+        Host.Run(0.5f);
+        Assert.Equal(1600, PlayerPrefs.GetInt("total_cash"));
+        AdsManager.AnswerPaid = false;
 
         Popup("Shotgun").PopUpAction();
         Assert.Equal("Shotgun", Game.Find<GunStoreUICnotroller>().CurrentGunName);

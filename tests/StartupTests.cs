@@ -17,6 +17,8 @@ public class StartupTests
         Assert.Equal("1", Game.Text("lvlTxt"));
         Assert.Equal("0", Game.Text("scoreTxt"));
         Assert.Equal("0", Game.Text("GemsTxt"));
+        Assert.Equal("0/100", Game.Text("xpText"));
+        Assert.Equal(0f, GameObject.Find("xpBar").GetComponent<UnityEngine.UI.Image>().fillAmount);
         Assert.Equal(100, Game.Find<MenuController>().xpNeeded);
         Assert.Equal("NotDone", PlayerPrefs.GetString("Game_Daily_Mission"));
         Assert.Equal(1f, GameObject.Find("MainMenu").GetComponent<CanvasGroup>().alpha);

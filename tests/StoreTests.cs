@@ -98,6 +98,11 @@ public class StoreTests
         GunStoreUICnotroller store = Store();
         Game.Do("click GunStoreUICnotroller.RewardVideoClicked");
         Host.Run(1.5f);
+        Assert.Equal(1000, PlayerPrefs.GetInt("total_cash"));
+        Assert.True(store.VideoNotAvaible.activeSelf);
+        AdsManager.AnswerPaid = true;
+        Game.Do("click GunStoreUICnotroller.RewardVideoClicked");
+        Host.Run(1.5f);
         Assert.Equal(1500, PlayerPrefs.GetInt("total_cash"));
         Game.Do("click GunStoreUICnotroller.OpenEarnedCash");
         Assert.Equal(2000, PlayerPrefs.GetInt("total_cash"));

@@ -1,10 +1,10 @@
 // Stand-in for the ad and billing service. It shows no ads and sells nothing: a rewarded video
 // reports failed, a purchase reports unpaid. Only a test's own call (AnswerPaid, internal to the
-// tests) makes purchases answer paid; no setting or command can.
+// tests) makes purchases answer paid and videos complete; no setting or command can.
 using System;
 using UnityEngine;
 
-public enum RewardType { doubleReward, gunstore }
+public enum RewardType { doubleReward, gunstore, cash }
 
 public enum RewardVideoResults { completed, failed, incomplete }
 
@@ -38,8 +38,8 @@ public class AdsManager : MonoBehaviour
 
     public void ShowUnityAds_RewardedVideo(RewardType type, int value)
     {
-        print("ads: no rewarded video to show");
-        OnRewardedVideoCallBack?.Invoke(RewardVideoResults.failed, type, value);
+        print(AnswerPaid ? "ads: rewarded video watched" : "ads: no rewarded video to show");
+        OnRewardedVideoCallBack?.Invoke(AnswerPaid ? RewardVideoResults.completed : RewardVideoResults.failed, type, value);
     }
 
     public void PurchaseProduct(string productId)
