@@ -69,7 +69,8 @@ public static class Commands
 
     /// <summary>
     /// What a Button's On Click does: the public method on the first active object holding that
-    /// component, with the comma-separated values; a Transform or GameObject value names an active object.
+    /// component, with the comma-separated values; a Transform or GameObject value names an active
+    /// object.
     /// </summary>
     static string Click(string target, string argument)
     {
