@@ -1,10 +1,12 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Opens the seven-day reward panel on launch when no login flag exists or more than a day has
 /// passed since the saved time. The saved time is written with DateTime.ToString and read back with
-/// Convert.ToDateTime, both using the current culture.
+/// Convert.ToDateTime, both using the invariant culture, so a change of the device's locale between
+/// launches reads it back the same.
 /// </summary>
 public class CheckDailyBonuns : MonoBehaviour {
 	//The DailyBonus GameObject that contains 7 images to collect added inside this field in unity
@@ -20,7 +22,7 @@ public class CheckDailyBonuns : MonoBehaviour {
 		if (!PlayerPrefs.HasKey("HasLogin")) {
 			print("user has login first time");
 			//save the time in user default
-			PlayerPrefs.SetString("LoginDayTime",CurrentTime.ToString());
+			PlayerPrefs.SetString("LoginDayTime",CurrentTime.ToString(CultureInfo.InvariantCulture));
 			
 			print("use is login first time . give reward");
 			ShowDailyBonusPopUp();
@@ -28,9 +30,9 @@ public class CheckDailyBonuns : MonoBehaviour {
 			
 		}
 		else{
-			print("pprevious time is :  "+Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime")));
+			print("pprevious time is :  "+Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture));
 			//get the diffenrence between previous time to current time
-			TimeSpan TimeDiffrence = CurrentTime - Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"));
+			TimeSpan TimeDiffrence = CurrentTime - Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture);
 			print("time difference is : "+TimeDiffrence.Hours+" dfsd"+TimeDiffrence.TotalHours+"days : "+TimeDiffrence.TotalDays);
 			
 			//check the time defference is greater then one day, if yes than give reward on login
@@ -94,7 +96,7 @@ public class CheckDailyBonuns : MonoBehaviour {
 	public void ResetTime(){
 		DateTime CurrentTime = System.DateTime.Now;
 		// save the current date as login as user has already collected reward
-		PlayerPrefs.SetString("LoginDayTime",CurrentTime.ToString());
+		PlayerPrefs.SetString("LoginDayTime",CurrentTime.ToString(CultureInfo.InvariantCulture));
 	}
 	
 }

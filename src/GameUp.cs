@@ -265,7 +265,7 @@ public class GameUp : MonoBehaviour {
         // review.
         PlayerPrefs.SetInt("ReviewCount", PlayerPrefs.GetInt("ReviewCount")+1);
 
-        if (AdsManager.Instance)
+        if (AdsManager.Instance && PlayerPrefs.GetString("GameStatus").Equals("GameUp"))
         {
             AdsManager.Instance.OnGameComplete();
 
@@ -277,10 +277,10 @@ public class GameUp : MonoBehaviour {
 
     public void collectReward()
     {
-        // Only the score is multiplied by counter. Cash is the stored cash reward plus the level
-        // bonus, and gold and XP are paid as stored.
-        GameC.UpdateCash(PlayerPrefs.GetInt("CashReward") + PlayerPrefs.GetInt("LevelBonus"));
-        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward"));
+        // Cash (the stored cash reward plus the level bonus), gold and score are multiplied by
+        // counter, as doubleReward shows them; XP is paid as stored.
+        GameC.UpdateCash((PlayerPrefs.GetInt("CashReward") + PlayerPrefs.GetInt("LevelBonus")) * counter);
+        GameC.UpdateGold(PlayerPrefs.GetInt("GoldReward") * counter);
         GameC.UpdateXP(PlayerPrefs.GetInt("XpReward"));
         GameC.UpdateScore(PlayerPrefs.GetInt("PlayerGameScore") * counter);
         GamePlayController.isOver = false;
@@ -322,8 +322,9 @@ public class GameUp : MonoBehaviour {
     {
         if (AdsManager.Instance)
         {
-            // The handler removes itself after its first callback, so each button press subscribes
-            // for one ad result only.
+            // The handler removes itself after its first callback, and a press before that callback
+            // does not subscribe it twice, so one ad result is handled once.
+            AdsManager.Instance.OnRewardedVideoCallBack -= AdsManager_Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.OnRewardedVideoCallBack += AdsManager_Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.ShowUnityAds_RewardedVideo(RewardType.doubleReward, totalScore * 2);
         }

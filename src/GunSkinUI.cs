@@ -158,6 +158,7 @@ public class GunSkinUI : MonoBehaviour {
                     ChangeSpriteImage(SelectedGunName, "Buy");
                     BuyButton.SetActive(false);
                     EquipButton.SetActive(false);
+                    Price.gameObject.SetActive(false);
                     RestoreButton.SetActive(true);
                 }
                 else

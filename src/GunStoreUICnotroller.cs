@@ -123,7 +123,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
     /// </summary>
     string GetTotalRemainingTime(string GunName)
     {
-        float _TotalTime = GunStoreController.Instance.GetGunTime(GunName);
+        float _TotalTime = Mathf.Round(GunStoreController.Instance.GetGunTime(GunName));
         float _Min = Mathf.Floor(_TotalTime / 60);
         float _Sec = _TotalTime % 60;
         string _FinalTimeInString = string.Empty;
@@ -136,8 +136,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
             _FinalTimeInString = Mathf.Round(_Min).ToString();
         }
 
-        // Seconds are rounded, not floored, so 59.6 gives ":60" rather than carrying into the
-        // minutes.
+        // The total is rounded to whole seconds first, so 119.6 carries into "02:00".
         if (Mathf.Round(_Sec) >= 0 && Mathf.Round(_Sec) < 10)
         {
             _FinalTimeInString = _FinalTimeInString + ":0" + Mathf.Round(_Sec);
@@ -331,8 +330,8 @@ public class GunStoreUICnotroller : MonoBehaviour {
     }
 
     /// <summary>
-    /// The handler removes itself once it fires, but each click before a callback adds it again, so
-    /// several clicks can each pay out.
+    /// The handler removes itself once it fires, and a click before a callback does not add it
+    /// again, so one completed video pays once.
     /// </summary>
     public void RewardVideoClicked()
     {
@@ -342,6 +341,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
         }
         if (AdsManager.Instance)
         {
+            AdsManager.Instance.OnRewardedVideoCallBack -= AdsManager_Instance_OnRewardedVideoCallBack;
             AdsManager.Instance.OnRewardedVideoCallBack += AdsManager_Instance_OnRewardedVideoCallBack;
             // The 500 reward passed here reaches UpdateCash through the callback.
             AdsManager.Instance.ShowUnityAds_RewardedVideo(RewardType.gunstore, 500);

@@ -27,9 +27,9 @@ public class HeliController : MonoBehaviour {
 	{
 		Health -= damage;
 		float health = Health / totalhealth;
-		// At zero or below, it stops moving, spawns the wreck, reports one target kill and removes
-		// itself.
-		if (Health <= 0) {
+		// At zero or below, while still flying, it stops moving, spawns the wreck, reports one
+		// target kill and removes itself; later hits before the removal do nothing.
+		if (Health <= 0 && VahicleMove.enabled) {
 			VahicleMove.Stop ();
 			VahicleMove.enabled = false;
 			Instantiate (VahicleRagdollType, transform.position, transform.rotation);

@@ -103,9 +103,9 @@ public class LoadAssets : MonoBehaviour {
     {
         foreach (XmlNode node in nodes)
         {
-            PlayerPrefs.SetString("PlayStoreLink" + counter, node.SelectSingleNode("PlayStoreLink").InnerText);
+            PlayerPrefs.SetString("PlayStoreLink" + counter2, node.SelectSingleNode("PlayStoreLink").InnerText);
 
-            PlayerPrefs.SetString("IconLink" + counter, node.SelectSingleNode("IconLink").InnerText);
+            PlayerPrefs.SetString("IconLink" + counter2, node.SelectSingleNode("IconLink").InnerText);
             if (counter < URL.Length)
             {
                 // Fills URL and OpenURL in document order, so index i matches the i-th created
@@ -150,8 +150,9 @@ public class LoadAssets : MonoBehaviour {
         yield return www;
         www.LoadImageIntoTexture(downloadedTexture);
         Tex[Index] = downloadedTexture;
-        // Takes the bottom-left 300×300 region, so icons must be at least that size.
-        IconImages[Index].sprite = Sprite.Create(Tex[Index], new Rect(0, 0, 300, 300), new Vector2(0, 0));
+        // Takes the bottom-left 300×300 region, or the whole image where it is smaller (as a
+        // failed download's placeholder is).
+        IconImages[Index].sprite = Sprite.Create(Tex[Index], new Rect(0, 0, Mathf.Min(300, Tex[Index].width), Mathf.Min(300, Tex[Index].height)), new Vector2(0, 0));
         Debug.Log("Counter =" + Index);
 
     }
@@ -165,7 +166,7 @@ public class LoadAssets : MonoBehaviour {
         yield return www;
         www.LoadImageIntoTexture(downloadedTexture2);
         FeatureTex = downloadedTexture2;
-        Feature.sprite = Sprite.Create(FeatureTex, new Rect(0, 0, 300, 300), new Vector2(0, 0));
+        Feature.sprite = Sprite.Create(FeatureTex, new Rect(0, 0, Mathf.Min(300, FeatureTex.width), Mathf.Min(300, FeatureTex.height)), new Vector2(0, 0));
 
     }
     

@@ -14,6 +14,8 @@ public class MainMenuDeerShowHide : MonoBehaviour {
 	}
 
     public void HideDeer () {
+        // A pending ShowDeer must not show the model after this.
+        StopAllCoroutines();
 
         if (DeerObjSkin != null)
         {

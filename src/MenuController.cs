@@ -461,7 +461,7 @@ public class MenuController : MonoBehaviour
 
     /// <summary>
     /// Sets the header title, shows the matching 3D objects, fades in the menu named name and fades
-    /// out any menu that is fully visible.
+    /// out any other menu that is visible.
     /// </summary>
     public void OpenMenu(string name)
     {
@@ -491,6 +491,9 @@ public class MenuController : MonoBehaviour
 
         Enable3dObjects(name);
 
+        // A menu still fading out from the previous call ends its fade at once.
+        if (preAlphaObj)
+            preAlphaObj.alpha = preTargetAlpha;
         foreach (GameObject menu in Menues)
         {
             if (menu.name == name)
@@ -504,9 +507,8 @@ public class MenuController : MonoBehaviour
             }
             else
             {
-                // Only a menu at alpha 1 is faded out, so a menu that is still part-way through a
-                // fade can stay visible.
-                if (menu.GetComponent<CanvasGroup>().alpha == 1)
+                // Any visible menu is faded out, including one still part-way through its fade in.
+                if (menu.GetComponent<CanvasGroup>().alpha > 0)
                 {
                     CanvasGroup temp = menu.GetComponent<CanvasGroup>();
                     preAlphaObj = temp;
@@ -627,23 +629,23 @@ public class MenuController : MonoBehaviour
 
     /// <summary>
     /// Starts the count-up; the saved total changes only when the count reaches the target in
-    /// Update.
+    /// Update. An increase made while a count is running is added to the pending one.
     /// </summary>
     public void UpdateCash(int inc)
     {
         isCounter = true;
         cashCurrent = PlayerPrefs.GetInt("total_cash");
-        cashTarget = PlayerPrefs.GetInt("total_cash") + inc;
+        cashTarget = PlayerPrefs.GetInt("total_cash") + cashValue + inc;
         isCashUpdated = true;
-        cashValue = inc;
+        cashValue += inc;
         CashEffect.Play();
     }
     public void UpdateGold(int inc)
     {
         isCounter = true;
         goldCurrent = PlayerPrefs.GetInt("total_gold");
-        goldTarget = PlayerPrefs.GetInt("total_gold") + inc;
-        goldValue = inc;
+        goldTarget = PlayerPrefs.GetInt("total_gold") + goldValue + inc;
+        goldValue += inc;
         isGoldUpdated = true;
         GoldEffect.Play();
     }

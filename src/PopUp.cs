@@ -16,7 +16,8 @@ public class PopUp : MonoBehaviour {
 	{
 		if(PlayerPrefs.GetString("Sounds").Equals("True"))
 		{
-			this.GetComponent<AudioSource>().PlayOneShot(aud);		
+			// Played apart from the popup, which a button press may destroy at once.
+			AudioSource.PlayClipAtPoint(aud, Camera.main.transform.position);
 		}
 	}
 	
@@ -223,6 +224,7 @@ public class PopUp : MonoBehaviour {
 		if(action.Equals("PolicyYes"))
 		{
 			PlayerPrefs.SetFloat("PolicyAgreed",1);
+			closePopUp();
 		}
 		else
 		if(action.Equals("RemoveAds"))

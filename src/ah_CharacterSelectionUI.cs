@@ -134,9 +134,8 @@ public class ah_CharacterSelectionUI : MonoBehaviour {
         }
         SetCurrentIndex();
         Index++;
-        // Wraps at a fixed 4, not AllPlayers.Length, so a longer array never reaches its fifth
-        // entry and a shorter one can index past the end.
-        if ( Index >= 4 ) {
+        // Wraps after the last entry of AllPlayers.
+        if ( Index >= AllPlayers.Length ) {
             Index = 0;
         }
         UpdatePlayerStatus(AllPlayers[ Index ].gameObject.name);
@@ -148,9 +147,9 @@ public class ah_CharacterSelectionUI : MonoBehaviour {
         SetCurrentIndex();
         Index--;
         if ( Index < 0 ) {
-            Index = 3;
+            Index = AllPlayers.Length - 1;
         }
-        // Clamp keeps the wrap to 3 inside the array when fewer than four players are assigned.
+        // Clamp keeps the index inside the array.
         Index = Mathf.Clamp(Index , 0 , AllPlayers.Length - 1);
         UpdatePlayerStatus(AllPlayers[ Index ].gameObject.name);
     }

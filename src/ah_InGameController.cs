@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -58,7 +59,7 @@ public class ah_InGameController : MonoBehaviour {
     public    bool          levelFailed;
     public    bool          levelComplete;
 
-    GameObject Reward;
+    Queue<GameObject> Rewards = new Queue<GameObject>();
     int myScore = 0 , myBonus = 0;
 
     // [ Singleton ] setup its properties    
@@ -192,20 +193,20 @@ public class ah_InGameController : MonoBehaviour {
     //Players Kill
     public void PlayerKill ( string killType , Transform peoplePos = null ) {
         if ( peoplePos != null ) {
-            Reward = Instantiate(
+            GameObject Reward = Instantiate(
             RewardPrefab ,
             peoplePos.transform.position ,
             Quaternion.identity) as GameObject;
             Reward.SetActive(false);
-            // Reward holds only the latest instance, so two kills within 2 seconds show only the
-            // second reward and leave the first inactive.
+            // Rewards are queued in kill order, so each delayed call shows its own kill's reward.
+            Rewards.Enqueue(Reward);
             Invoke("ShowRewardWithDelay" , 2);
         }
         levelManager.UpdateKill(killType);
     }
 
     public void ShowRewardWithDelay ( ) {
-        Reward.SetActive(true);
+        Rewards.Dequeue().SetActive(true);
     }
 
     // Score and Bonus

@@ -22,10 +22,10 @@ public class ah_ItemPickable : MonoBehaviour {
 
     /// <summary>
     /// Clears the controller's reference on leaving, so pressing the button after walking away does
-    /// nothing to this item.
+    /// nothing to this item; a reference to another item the player still touches is kept.
     /// </summary>
     void OnCollisionExit ( Collision other ) {
-        if ( other.gameObject.tag.Equals("Player") ) {
+        if ( other.gameObject.tag.Equals("Player") && ah_InGameController.Instance.ItemPickableComponent == this ) {
             ah_InGameController.Instance.PickableItemName = string.Empty;
             ah_InGameController.Instance.ItemPickableComponent = null;
             ah_InGameController.Instance.ItemPickableButton.SetActive(false);

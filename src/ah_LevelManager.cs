@@ -189,11 +189,13 @@ public class LevelData
 		}
 
 
-		// All wave objects start hidden and are revealed one per wave in StartNextStep.
+		// All wave objects start hidden but the first wave's, and are revealed one per wave in
+		// StartNextStep.
 		if (TotalLevel [currentLevel].isObjectsToEnable) {
 			foreach (var item in TotalLevel[currentLevel].Objects) {
 				item.SetActive (false);
 			}
+			TotalLevel[currentLevel].Objects[WaveNo].SetActive (true);
 		}
 		// set the initial refernce of enemyWave
 		if (TotalLevel [currentLevel].EnemyWave != null && TotalLevel [currentLevel].EnemyWave.Length > 0) {

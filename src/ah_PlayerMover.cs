@@ -61,6 +61,7 @@ public class ah_PlayerMover : MonoBehaviour {
 	{
 		PlayerInputs (true);
 		PlayerAgent.enabled=false;
+		isPlayerMoving = false;
 	}
 
 	void PlayerInputs(bool inputs)

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -110,21 +111,33 @@ public class MenuTests
     [Fact]
     public void DailyBonusPaysTodayAndMovesToTheNextDay()
     {
-        Game.Menu();
-        DailyBonusUiController bonus = Game.Find<DailyBonusUiController>();
-        Assert.True(bonus.RewardImages[0].interactable);
-        Assert.False(bonus.RewardImages[1].interactable);
-        Game.Do("click DailyBonusUiController.RewardCollected_Day1");
-        Host.Run(1);
-        Assert.Equal(1200, PlayerPrefs.GetInt("total_cash"));
-        Assert.Equal(1, PlayerPrefs.GetInt("CurrentGiftCollected"));
-        Assert.True(bonus.RewardImages[0].transform.GetChild(0).gameObject.activeSelf);
-        Assert.False(bonus.RewardImages[0].interactable);
+        CultureInfo locale = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Game.Menu();
+            DailyBonusUiController bonus = Game.Find<DailyBonusUiController>();
+            Assert.True(bonus.RewardImages[0].interactable);
+            Assert.False(bonus.RewardImages[1].interactable);
+            Game.Do("click DailyBonusUiController.RewardCollected_Day1");
+            Host.Run(1);
+            Assert.Equal(1200, PlayerPrefs.GetInt("total_cash"));
+            Assert.Equal(1, PlayerPrefs.GetInt("CurrentGiftCollected"));
+            Assert.True(bonus.RewardImages[0].transform.GetChild(0).gameObject.activeSelf);
+            Assert.False(bonus.RewardImages[0].interactable);
 
-        Host.LoadScene(1);
-        Host.Step();
-        Assert.Null(Game.Find<DailyBonusUiController>());
-        PlayerPrefs.SetString("LoginDayTime", DateTime.Now.AddHours(-25).ToString());
+            // The phone's language (and calendar) changes before the next launch.
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            Host.LoadScene(1);
+            Host.Step();
+            Assert.Null(Game.Find<DailyBonusUiController>());
+            Assert.Empty(Host.Errors);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = locale;
+        }
+        PlayerPrefs.SetString("LoginDayTime", DateTime.Now.AddHours(-25).ToString(CultureInfo.InvariantCulture));
         Host.LoadScene(1);
         Host.Step();
         Assert.True(Game.Find<DailyBonusUiController>().RewardImages[1].interactable);

@@ -191,11 +191,18 @@ public class MissionSelectionTests
         Game.Do("click GameUp.doublerewardBtn");
         Host.Run(1.5f);
         Assert.Equal("failed! reward can't be doubled.", up.messageBox.GetComponent<MessageBoxZalrotro>().messageBoxText.text);
-        up.doubleReward("completed");
+        AdsManager.AnswerPaid = true;
+        Game.Do("click GameUp.doublerewardBtn");
         Assert.Equal("250", up.LevelRewardCash.text);
         Assert.Equal("280", up.ScoreTxt.text);
         up.doubleReward("incomplete");
         Assert.Equal("Interupted! reward can't be doubled", up.messageBox.GetComponent<MessageBoxZalrotro>().message);
+
+        Game.Do("click GameUp.collectReward");
+        Host.Run(1);
+        Assert.Equal(1390, PlayerPrefs.GetInt("total_cash"));
+        Assert.Equal(124, PlayerPrefs.GetInt("total_gold"));
+        Assert.Equal(280, PlayerPrefs.GetInt("player_score"));
     }
 
     [Fact]

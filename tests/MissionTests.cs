@@ -100,11 +100,12 @@ public class MissionTests
         Game.Do("click ah_InGameController.PlayerKill Target, Enemy1_1");
         GameObject reward = GameObject.Find("Reward(Clone)");
         Assert.Null(reward);
-        Host.Run(2.1f);
-        Assert.Equal(GameObject.Find("Enemy1_1").transform.position, GameObject.Find("Reward(Clone)").transform.position);
         Assert.Equal("Total Targets 4", levels.totalTargetLeftText.text);
+        Game.Do("click ah_InGameController.PlayerKill Target, Enemy1_2");
+        Host.Run(2.1f);
+        Assert.Equal(new[] { "Enemy1_1", "Enemy1_2" }.Select(e => GameObject.Find(e).transform.position),
+            Host.Roots().Where(g => g.name == "Reward(Clone)").Select(g => g.transform.position));
 
-        Kill("Target");
         Assert.False(Current(levels).EnemyWave[1].activeSelf);
         Game.Find<HeliController>().ApplyDamage(100);
         GameObject wave2 = Current(levels).EnemyWave[1];
@@ -147,10 +148,10 @@ public class MissionTests
     public void WaveObjectsAppearWithTheirWave()
     {
         ah_LevelManager levels = Mission(3);
-        Assert.False(Current(levels).Objects[0].activeSelf || Current(levels).Objects[1].activeSelf);
+        Assert.True(Current(levels).Objects[0].activeSelf);
+        Assert.False(Current(levels).Objects[1].activeSelf);
         Kill("Target", 2);
-        Assert.True(Current(levels).Objects[1].activeSelf);
-        Assert.False(Current(levels).Objects[0].activeSelf);
+        Assert.True(Current(levels).Objects[0].activeSelf && Current(levels).Objects[1].activeSelf);
     }
 
     [Fact]
@@ -334,6 +335,7 @@ public class MissionTests
         heli.ApplyDamage(60);
         Assert.True(heli);
         heli.ApplyDamage(40);
+        heli.ApplyDamage(40);
         Host.Step();
         Assert.False(heli);
         Assert.NotNull(GameObject.Find("HeliWreck(Clone)"));
@@ -441,6 +443,8 @@ public class MissionTests
         Assert.False(look.enabled);
         Game.Do("key U");
         Assert.True(look.enabled && !agent.enabled);
+        Host.Run(0.5f);
+        Assert.Empty(Host.Errors);
         Game.Do("key Y");
         Host.Run(8);
         Assert.InRange(Vector3.Distance(new Vector3(0, 0, 20), agent.transform.position), 0f, 0.5f);

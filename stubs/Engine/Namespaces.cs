@@ -10,7 +10,15 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public Vector3 destination { get; private set; }
 
-        public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0; } }
+        /// <summary>As in Unity, reading it on an inactive agent is an error.</summary>
+        public float remainingDistance
+        {
+            get
+            {
+                if (!isActiveAndEnabled) throw new System.InvalidOperationException("\"GetRemainingDistance\" can only be called on an active agent");
+                return hasPath ? Vector3.Distance(transform.position, destination) : 0;
+            }
+        }
 
         public Vector3 desiredVelocity
         {
