@@ -155,7 +155,7 @@ public class ButtonClickActions : MonoBehaviour {
 		}else if(btn_type=="PopUpBeforeVideo")
 		{
 			click ();
-			GameObject t=(GameObject)Instantiate(GC.popup);
+			GameObject t=Instantiate(GC.popup);
 			t.name="WatchVideo";
 			t.GetComponent<PopUp>().setPopUp("Watch Video!", "Watch Video and get reward of 100 Cash", "Watch Now", "RewardedVideo");
 			t.gameObject.transform.SetParent(GC.gameObject.transform, false);

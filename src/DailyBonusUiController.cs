@@ -115,7 +115,7 @@ public class DailyBonusUiController : MonoBehaviour {
 		// The effect is parented with worldPositionStays false, so it keeps its local layout under
 		// the button. It is destroyed after three seconds, so effects don't pile up over repeated
 		// collections.
-		GameObject Effect = (GameObject)Instantiate(CoinsEffect);
+		GameObject Effect = Instantiate(CoinsEffect);
 		Effect.transform.SetParent(RewardImages[id].gameObject.transform,false);
 		AudioSource.PlayClipAtPoint(CoinSound,Camera.main.transform.position);
 		print("particle has been shown");

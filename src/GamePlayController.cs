@@ -137,7 +137,7 @@ public class GamePlayController : MonoBehaviour {
 			Musics.Stop ();
 
 		if (ref_GunSelectionScript == null) {
-			ref_GunSelectionScript = FindObjectOfType (typeof(GunSelectionScript)) as GunSelectionScript;
+			ref_GunSelectionScript = FindObjectOfType<GunSelectionScript>();
 		}
 
 		blacky.CrossFadeAlpha (0f, 0.01f, true);

@@ -22,8 +22,8 @@ public class GunSkinUI : MonoBehaviour {
     public Text Price;
     public Image GunBg;
     public GameObject BuyButton, EquipButton, RestoreButton;
-    public Sprite[ /* 4 */ ] DefaultSprite;
-    public Sprite[ /* 4 */ ] PurchaseSprite;
+    public Sprite[] DefaultSprite;
+    public Sprite[] PurchaseSprite;
     public GameObject StorePanel;
 
     //Store Referneces

@@ -361,9 +361,7 @@ public class GunStoreUICnotroller : MonoBehaviour {
     {
         if (_result == RewardVideoResults.completed)
         {
-            MenuController ref_GameController;
-            ref_GameController = FindObjectOfType<MenuController>();
-            ref_GameController.UpdateCash(_valueOfReward);
+            FindObjectOfType<MenuController>().UpdateCash(_valueOfReward);
         }
         else
         {

@@ -3,7 +3,6 @@ using System.Collections;
 
 public class HeliController : MonoBehaviour {
 
-	float totalhealth;
 	public float VahicleStartTime;
 	SWS.splineMove VahicleMove;
 	public float Health=100;
@@ -11,8 +10,6 @@ public class HeliController : MonoBehaviour {
 	void Start () 
 	{
 		VahicleMove = GetComponent<SWS.splineMove> ();
-		// Starting health is kept as the base for the health ratio.
-		totalhealth = Health;
 		StartCoroutine (SetInitialRefernces ());
 	}
 
@@ -26,7 +23,6 @@ public class HeliController : MonoBehaviour {
 	public void ApplyDamage(float damage)
 	{
 		Health -= damage;
-		float health = Health / totalhealth;
 		// At zero or below, while still flying, it stops moving, spawns the wreck, reports one
 		// target kill and removes itself; later hits before the removal do nothing.
 		if (Health <= 0 && VahicleMove.enabled) {

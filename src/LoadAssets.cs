@@ -129,13 +129,6 @@ public class LoadAssets : MonoBehaviour {
        
 
         Debug.Log(Panel.rect);
-        Rect PanelSize = Panel.rect;
-        PanelSize.Set(Panel.rect.x, Panel.rect.y, Panel.rect.width, Panel.rect.height);
-        float width = Panel.rect.width / (float)columnCount;
-        float ratio = width / Cell.rect.width;
-        float cellWidth = Cell.rect.width * ratio;
-        float fit = cellWidth * (float)URL.Length;
-        float fit2 = fit * (float)URL.Length;
         Panel.offsetMin = new Vector2(Panel.offsetMin.x - 40*URL.Length, Panel.offsetMin.y);
         Panel.offsetMax = new Vector2(Panel.offsetMax.x + 40*URL.Length, Panel.offsetMax.y);
 
@@ -173,7 +166,7 @@ public class LoadAssets : MonoBehaviour {
     public void InstantiateItem()
     {
         counter += 1;
-        GameObject newItem = (GameObject)Instantiate(ItemPrefeb);
+        GameObject newItem = Instantiate(ItemPrefeb);
         // The name is the 1-based index; OnClicked parses it back and subtracts 1.
         newItem.name = counter.ToString();
         newItem.SetActive(true);

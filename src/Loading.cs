@@ -54,7 +54,7 @@ public class Loading : MonoBehaviour
 
 	}
 
-	IEnumerator LoadingWithDelay(System.String SceneName){
+	IEnumerator LoadingWithDelay(string SceneName){
 
 		yield return new WaitForSeconds(1.0f);
 

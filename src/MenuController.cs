@@ -171,7 +171,7 @@ public class MenuController : MonoBehaviour
 
     public void freeCashButton()
     {
-        GameObject freeCash = Instantiate(FreeCash) as GameObject;
+        GameObject freeCash = Instantiate(FreeCash);
         freeCash.GetComponent<RectTransform>().SetParent(transform, false);
         freeCash.name = "FreeCash";
     }
@@ -241,8 +241,7 @@ public class MenuController : MonoBehaviour
             // level rises by 1.
             if (currentXp >= nextTargetXp)
             {
-                int temp = currentXp - nextTargetXp;
-                PlayerPrefs.SetInt("curr_xp", temp);
+                PlayerPrefs.SetInt("curr_xp", currentXp - nextTargetXp);
                 currentXp = PlayerPrefs.GetInt("curr_xp");
 
                 setHeaderUI("lvl", 1);
@@ -309,14 +308,14 @@ public class MenuController : MonoBehaviour
         if (PlayerPrefs.GetString("GameStatus").Equals("GameUp"))
         {
             OpenMenu("MissionSelection");
-            GameObject gameUpMenu = Instantiate(GameUp) as GameObject;
+            GameObject gameUpMenu = Instantiate(GameUp);
             gameUpMenu.name = "GameUp Menu";
             gameUpMenu.transform.SetParent(this.gameObject.transform, false);
         }
         else if (PlayerPrefs.GetString("GameStatus").Equals("GameOver"))
         {
             OpenMenu("MissionSelection");
-            GameObject gameOverMenu = Instantiate(GameOver) as GameObject;
+            GameObject gameOverMenu = Instantiate(GameOver);
             // Both result screens get the same object name.
             gameOverMenu.name = "GameUp Menu";
             gameOverMenu.transform.SetParent(this.gameObject.transform, false);
@@ -379,7 +378,7 @@ public class MenuController : MonoBehaviour
             // Only one exit popup is allowed, and none while a loading screen is present.
             if (!FindObjectOfType<PopUp>() && !FindObjectOfType<Loading>())
             {
-                GameObject pop = Instantiate(popup) as GameObject;
+                GameObject pop = Instantiate(popup);
                 pop.name = "Exit";
                 pop.GetComponent<PopUp>().setPopUp("Exit", "Do you want to exit?", "Yes", "quit");
                 pop.GetComponent<RectTransform>().SetParent(this.transform, false);
@@ -570,7 +569,7 @@ public class MenuController : MonoBehaviour
                 {
                     if (!GameObject.Find("Exit") && !FindObjectOfType<Loading>())
                     {
-                        GameObject pop = Instantiate(popup) as GameObject;
+                        GameObject pop = Instantiate(popup);
                         pop.name = "Exit";
                         pop.GetComponent<RectTransform>().SetParent(this.transform, false);
                         pop.GetComponent<PopUp>().setPopUp("Exit", "Do you want to exit?", "Yes", "quit");

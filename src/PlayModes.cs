@@ -42,8 +42,8 @@ public class PlayModes : MonoBehaviour {
 	
 	// Use this for initialization
 	public void Start () {
-		GS = FindObjectOfType<GunStoreUICnotroller>().GetComponent<GunStoreUICnotroller>();
-		GC = FindObjectOfType<MenuController>().GetComponent<MenuController>();
+		GS = FindObjectOfType<GunStoreUICnotroller>();
+		GC = FindObjectOfType<MenuController>();
 
 		// Resources.Load returns null for a missing asset, and txt.text then throws. Both series
 		// must be read before Load draws.
@@ -152,7 +152,7 @@ public class PlayModes : MonoBehaviour {
 				}
 
 				if (childChild.Name == "objective") {
-					GameSeries[0].level_objectives[i] = childChild.InnerText.ToString();
+					GameSeries[0].level_objectives[i] = childChild.InnerText;
 				}
 
 				if (childChild.Name == "reward_cash") {
@@ -164,13 +164,13 @@ public class PlayModes : MonoBehaviour {
 				}
 
 				if (childChild.Name == "gun") {
-					GameSeries[0].level_gun_type[i] = childChild.InnerText.ToString();
+					GameSeries[0].level_gun_type[i] = childChild.InnerText;
 				}
 
 				if (childChild.Name == "weather") {
 					// Weather is one value per series; when several levels carry it, the last one
 					// read wins.
-					GameSeries[0].weatherName = childChild.InnerText.ToString();
+					GameSeries[0].weatherName = childChild.InnerText;
 				}
 
                 if (childChild.Name == "xp")
@@ -207,8 +207,8 @@ public class PlayModes : MonoBehaviour {
 		// A missing energy key reads as 0, so play stays blocked until energy is set.
 		if(PlayerPrefs.GetInt("curr_energy")<=0)
 		{
-			GC = FindObjectOfType<MenuController>().GetComponent<MenuController>();
-			GameObject obj = Instantiate(GC.popup) as GameObject;
+			GC = FindObjectOfType<MenuController>();
+			GameObject obj = Instantiate(GC.popup);
 			obj.GetComponent<PopUp>().setPopUp("Low Energy","Do you want to Fill energy? or wait for 15 minutes!","PURCHASE","energyLowForPlay");
 			obj.gameObject.transform.SetParent(GC.gameObject.transform, false);
 		}
@@ -231,7 +231,7 @@ public class PlayModes : MonoBehaviour {
 				PlayerPrefs.SetInt("XpReward",GameSeries[1].xp[PlayerPrefs.GetInt("CurrentShotgunLevel") - 1]);
 			}
 
-			GameObject Load = Instantiate(LoadingObj) as GameObject;
+			GameObject Load = Instantiate(LoadingObj);
 			Load.GetComponent<Loading> ().levelName ("Favela_Scene");
 			// Passing false keeps the loading screen's UI layout when it is parented to the menu
 			// canvas.
@@ -331,7 +331,7 @@ public class PlayModes : MonoBehaviour {
 				}
 				
 				if (childChild.Name == "objective") {
-					GameSeries[1].level_objectives[i] = childChild.InnerText.ToString();
+					GameSeries[1].level_objectives[i] = childChild.InnerText;
 				}
 				
 				if (childChild.Name == "reward_cash") {
@@ -343,11 +343,11 @@ public class PlayModes : MonoBehaviour {
 				}
 				
 				if (childChild.Name == "gun") {
-					GameSeries[1].level_gun_type[i] = childChild.InnerText.ToString();
+					GameSeries[1].level_gun_type[i] = childChild.InnerText;
 				}
 				
 				if (childChild.Name == "weather") {
-					GameSeries[1].weatherName = childChild.InnerText.ToString();
+					GameSeries[1].weatherName = childChild.InnerText;
 				}
 
                 if (childChild.Name == "xp")

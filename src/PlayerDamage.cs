@@ -19,7 +19,7 @@ public class PlayerDamage : MonoBehaviour {
 		}
 		
 		// Health runs on a 0 to 100 scale, so 75 health fills the bar to 0.75.
-		HealthBar.fillAmount = (PlayerHealth*1)/100;
+		HealthBar.fillAmount = PlayerHealth/100;
 	}
 
 	public void Damage(float dmg)

@@ -110,23 +110,23 @@ public class PopUp : MonoBehaviour {
 		else
 		if(action.Equals("nogold"))
 		{						
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().OpenMenu("GameStore");			
-			FindObjectOfType<InappStore>().GetComponent<InappStore>().showPack("GoldPacks");				
+			FindObjectOfType<MenuController>().OpenMenu("GameStore");			
+			FindObjectOfType<InappStore>().showPack("GoldPacks");				
 			
 			closePopUp();			
 		}
 		else
 		if(action.Equals("addreward"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(100);	
+			FindObjectOfType<MenuController>().UpdateCash(100);	
 			
 			closePopUp();
 		}		
 		else
 		if(action.Equals("nocash"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().OpenMenu("GameStore");
-			FindObjectOfType<InappStore>().GetComponent<InappStore>().showPack("CashPacks");
+			FindObjectOfType<MenuController>().OpenMenu("GameStore");
+			FindObjectOfType<InappStore>().showPack("CashPacks");
 			closePopUp();
 		}		
 		else
@@ -134,12 +134,12 @@ public class PopUp : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetInt("total_gold") >= 200) 
 			{
-				FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateGold(-200);
+				FindObjectOfType<MenuController>().UpdateGold(-200);
 				PlayerPrefs.SetString("autumn","unlocked");			
 
 				closePopUp();
 			}else{
-				GameObject obj = Instantiate(FindObjectOfType<MenuController>().popup) as GameObject;
+				GameObject obj = Instantiate(FindObjectOfType<MenuController>().popup);
 				obj.GetComponent<PopUp>().setPopUp("Not Enough Gold", "Do you want to purchase Gold packs?","YES","nogold");
                 obj.transform.SetParent(FindObjectOfType<MenuController>().gameObject.transform, false);
 				
@@ -155,7 +155,7 @@ public class PopUp : MonoBehaviour {
 				PlayerPrefs.SetString("snow","unlocked");	
 				closePopUp();
 			}else{
-				GameObject obj = Instantiate(FindObjectOfType<MenuController>().popup) as GameObject;
+				GameObject obj = Instantiate(FindObjectOfType<MenuController>().popup);
 				obj.GetComponent<PopUp>().setPopUp("Not Enough Gold", "Do you want to purchase Gold packs?","YES","nogold");
                 obj.transform.SetParent(FindObjectOfType<MenuController>().gameObject.transform, false);
 				
@@ -165,49 +165,49 @@ public class PopUp : MonoBehaviour {
 		else
 		if(action.Equals("addcash200"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(200);	
+			FindObjectOfType<MenuController>().UpdateCash(200);	
 			PlayerPrefs.SetString("Login","NotDone");
 
 			closePopUp();
 		}else
 		if(action.Equals("addcash400"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(400);	
+			FindObjectOfType<MenuController>().UpdateCash(400);	
 			PlayerPrefs.SetString("Login","NotDone");
 
 			closePopUp();
 		}else
 		if(action.Equals("addcash600"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(600);	
+			FindObjectOfType<MenuController>().UpdateCash(600);	
 			PlayerPrefs.SetString("Login","NotDone");
 
 			closePopUp();
 		}else
 		if(action.Equals("addcash800"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(800);	
+			FindObjectOfType<MenuController>().UpdateCash(800);	
 			PlayerPrefs.SetString("Login","NotDone");
 
 			closePopUp();
 		}else
 		if(action.Equals("addcash1000"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(1000);	
+			FindObjectOfType<MenuController>().UpdateCash(1000);	
 			PlayerPrefs.SetString("Login","NotDone");
 
 			closePopUp();
 		}else
 		if(action.Equals("addcash1200"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(1200);	
+			FindObjectOfType<MenuController>().UpdateCash(1200);	
 			PlayerPrefs.SetString("Login","NotDone");
 
 			closePopUp();
 		}else
 		if(action.Equals("addcash1400"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().UpdateCash(1400);	
+			FindObjectOfType<MenuController>().UpdateCash(1400);	
 			PlayerPrefs.SetString("Login","NotDone");
 
 			closePopUp();
@@ -216,8 +216,8 @@ public class PopUp : MonoBehaviour {
 		if(action.Equals("M1911")||action.Equals("MP5")||action.Equals("M4")||
 			action.Equals("Shotgun")||action.Equals("MK 11")||action.Equals("M4A 1"))
 		{
-			FindObjectOfType<MenuController>().GetComponent<MenuController>().OpenMenu("GunStore");
-			FindObjectOfType<GunStoreUICnotroller>().GetComponent<GunStoreUICnotroller>().openGunName(action);
+			FindObjectOfType<MenuController>().OpenMenu("GunStore");
+			FindObjectOfType<GunStoreUICnotroller>().openGunName(action);
 			closePopUp();
 		}
 		else

@@ -220,7 +220,7 @@ public class UIManager : MonoBehaviour
             // from starting paused or slowed.
             Time.timeScale = 1f;
             
-            GameObject a = Instantiate(LoadingObj);
+            Instantiate(LoadingObj);
             Loadingother.SetActive(true);
             
             if (MenuController.currentMap == 0)
@@ -257,8 +257,7 @@ public class UIManager : MonoBehaviour
             currentDate = DateTime.Now;
             // Expects DailyMissionTime to hold a DateTime.ToBinary value. An empty string makes
             // Convert.ToInt64 throw.
-            long temp = Convert.ToInt64(PlayerPrefs.GetString("DailyMissionTime"));
-            DateTime oldDate = DateTime.FromBinary(temp);
+            DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("DailyMissionTime")));
             Difference = currentDate.Subtract(oldDate);
             dailyMissionRemainingTime = PlayerPrefs.GetFloat("DailyMissionRemainingTime") -Convert.ToSingle(Difference.TotalSeconds);
             canPlayDailyMission = true;
@@ -357,7 +356,7 @@ public class UIManager : MonoBehaviour
                                 // Stops any earlier typing so two objectives never interleave in
                                 // the same label.
                                 StopAllCoroutines();
-                                StartCoroutine(TypeMessage(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].Objective.ToString()));
+                                StartCoroutine(TypeMessage(GameData.AllSeason[i].listOfSeries[j].listOfLevels[k].Objective));
                                 total_levels = GameData.AllSeason[i].listOfSeries[j].listOfLevels.Count;
 
                                 if (seriesName == "Primary")

@@ -155,7 +155,7 @@ public class ah_InGameController : MonoBehaviour {
         if ( PlayerPrefs.GetString("Sounds").Equals("True") ) {
             GetComponent<AudioSource>().PlayOneShot(click);
         }
-        GameObject pauseMenuObj = Instantiate(pauseMenu) as GameObject;
+        GameObject pauseMenuObj = Instantiate(pauseMenu);
         pauseMenuObj.transform.SetParent(CanvasObject.transform , false);
         pauseMenuObj.name = "PauseMenu";
         if ( AdsManager.Instance ) {
@@ -196,7 +196,7 @@ public class ah_InGameController : MonoBehaviour {
             GameObject Reward = Instantiate(
             RewardPrefab ,
             peoplePos.transform.position ,
-            Quaternion.identity) as GameObject;
+            Quaternion.identity);
             Reward.SetActive(false);
             // Rewards are queued in kill order, so each delayed call shows its own kill's reward.
             Rewards.Enqueue(Reward);
@@ -328,8 +328,6 @@ public class ah_InGameController : MonoBehaviour {
         else {
             randomStars = 1;
         }
-        int storingStars = 0;
-
         var msg = MissionCompleteMsg[ LevelNo ];
 
         if ( PlayerPrefs.GetString("GPSeries") == "Daily" ) {
@@ -381,7 +379,7 @@ public class ah_InGameController : MonoBehaviour {
     public void LoadingScreen ( string SceneName ) {
         // The loading prefab must carry a Loading component and is parented to the main canvas so
         // it draws on top.
-        GameObject loadingObj = Instantiate(LoadingObj) as GameObject;
+        GameObject loadingObj = Instantiate(LoadingObj);
         loadingObj.GetComponent<Loading>().levelName(SceneName);
         loadingObj.transform.SetParent(CanvasObject.transform , false);
     }

@@ -30,13 +30,13 @@ public class ah_PeopleSpawner : MonoBehaviour {
 	IEnumerator Spawn(float Delay)
 	{
 		yield return new WaitForSeconds (Delay);
-		int randomPoint=(int)Random.Range(0,ItemToSpawn.SpwanPosition.Length);
-		int randomObject=(int)Random.Range(0,ItemToSpawn.SpawnObject.Length);
+		int randomPoint=Random.Range(0,ItemToSpawn.SpwanPosition.Length);
+		int randomObject=Random.Range(0,ItemToSpawn.SpawnObject.Length);
 		// Rerolls until the point differs from the previous one. The first roll always passes
 		// because LastSpawnPoint starts at -1.
 		if (randomPoint == LastSpawnPoint) {
 			while (randomPoint == LastSpawnPoint) {
-				randomPoint=(int)Random.Range(0,ItemToSpawn.SpwanPosition.Length);
+				randomPoint=Random.Range(0,ItemToSpawn.SpwanPosition.Length);
 				yield return new WaitForSeconds(0.2f);
 			}
 		}
@@ -47,7 +47,7 @@ public class ah_PeopleSpawner : MonoBehaviour {
 			yield return new WaitForSeconds (0.5f);
 		}
 		LastSpawnPoint = randomPoint;
-		NPCInstance=Instantiate (ItemToSpawn.SpawnObject [randomObject], ItemToSpawn.SpwanPosition[randomPoint].position, ItemToSpawn.SpwanPosition[randomPoint].rotation)as GameObject;
+		NPCInstance=Instantiate (ItemToSpawn.SpawnObject [randomObject], ItemToSpawn.SpwanPosition[randomPoint].position, ItemToSpawn.SpwanPosition[randomPoint].rotation);
 		NPCInstance.gameObject.SetActive (true);
 		if (NPCInstance.GetComponent<MapMarker>()) {
 			NPCInstance.GetComponent<MapMarker> ().enabled = true;

@@ -31,9 +31,6 @@ public class ah_PlayerMover : MonoBehaviour {
 		}
 		if (isPlayerMoving) {
 			if (PlayerAgent.remainingDistance > 0.5) {
-				Vector3 move = PlayerAgent.desiredVelocity;
-				move = transform.InverseTransformDirection (move);
-
 				// Marks that the agent has actually moved, so the next reading of 0.5 or less
 				// counts as arrival.
 				isPlayerdest = false;

@@ -20,15 +20,6 @@ namespace UnityEngine.AI
             }
         }
 
-        public Vector3 desiredVelocity
-        {
-            get
-            {
-                Vector3 d = destination - transform.position;
-                return !hasPath || stopped || d.magnitude == 0 ? Vector3.zero : d * (speed / d.magnitude);
-            }
-        }
-
         public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
         public void Stop() { stopped = true; }
         public void Resume() { stopped = false; }

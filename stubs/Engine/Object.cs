@@ -201,8 +201,6 @@ namespace UnityEngine
             }
             Engine.Refresh(owner);
         }
-
-        public Vector3 InverseTransformDirection(Vector3 direction) { return direction; }
     }
 
     public class RectTransform : Transform
