@@ -155,10 +155,10 @@ public class ButtonClickActions : MonoBehaviour {
 		}else if(btn_type=="PopUpBeforeVideo")
 		{
 			click ();
-			GameObject t=Instantiate(GC.popup);
-			t.name="WatchVideo";
-			t.GetComponent<PopUp>().setPopUp("Watch Video!", "Watch Video and get reward of 100 Cash", "Watch Now", "RewardedVideo");
-			t.gameObject.transform.SetParent(GC.gameObject.transform, false);
+			GameObject pop=Instantiate(GC.popup);
+			pop.name="WatchVideo";
+			pop.GetComponent<PopUp>().setPopUp("Watch Video!", "Watch Video and get reward of 100 Cash", "Watch Now", "RewardedVideo");
+			pop.gameObject.transform.SetParent(GC.gameObject.transform, false);
 		}else if(btn_type=="rateus")
 		{
 			click ();

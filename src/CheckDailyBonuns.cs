@@ -32,11 +32,11 @@ public class CheckDailyBonuns : MonoBehaviour {
 		else{
 			print("pprevious time is :  "+Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture));
 			//get the diffenrence between previous time to current time
-			TimeSpan TimeDiffrence = CurrentTime - Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture);
-			print("time difference is : "+TimeDiffrence.Hours+" dfsd"+TimeDiffrence.TotalHours+"days : "+TimeDiffrence.TotalDays);
+			TimeSpan TimeDifference = CurrentTime - Convert.ToDateTime(PlayerPrefs.GetString("LoginDayTime"), CultureInfo.InvariantCulture);
+			print("time difference is : "+TimeDifference.Hours+" dfsd"+TimeDifference.TotalHours+"days : "+TimeDifference.TotalDays);
 			
 			//check the time defference is greater then one day, if yes than give reward on login
-			if (TimeDiffrence.TotalHours > 24 || TimeDiffrence.TotalDays > 1) {
+			if (TimeDifference.TotalHours > 24 || TimeDifference.TotalDays > 1) {
 				print("it is login after 24 hours");
 				ShowDailyBonusPopUp();
 				ShowRewardButton();

@@ -27,7 +27,7 @@ public class DailyBonusUiController : MonoBehaviour {
 	void Awake(){
 		refCheckDailyBonus = FindObjectOfType<CheckDailyBonuns>();
 		if (refCheckDailyBonus != null) {
-			int GiftStaus =  refCheckDailyBonus.CurrentGiftStatus();
+			int GiftStatus =  refCheckDailyBonus.CurrentGiftStatus();
 			
 			//Active Rewrds according to current gift status of user
 			for (int i =0; i <7; i++) {
@@ -35,8 +35,8 @@ public class DailyBonusUiController : MonoBehaviour {
 				RewardImages[i].gameObject.transform.GetChild(1).transform.gameObject.GetComponent<Text>().text = "X"+RewardAmount[i];
 			}
 			
-			if (GiftStaus != 0) {
-				for (int i =0; i < GiftStaus; i++) {
+			if (GiftStatus != 0) {
+				for (int i =0; i < GiftStatus; i++) {
 					RewardImages[i].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
 				}
 			}
@@ -122,9 +122,9 @@ public class DailyBonusUiController : MonoBehaviour {
 		Destroy(Effect,3.0f);
 	}
 	public void ActiveRewardImage(){
-		int GiftStaus =  refCheckDailyBonus.CurrentGiftStatus();
+		int GiftStatus =  refCheckDailyBonus.CurrentGiftStatus();
 		// Status is kept in 0–6 by RewardCollected, so this index stays within the seven buttons.
-		RewardImages[GiftStaus].interactable = true;
+		RewardImages[GiftStatus].interactable = true;
 	}
 	
 }

@@ -374,15 +374,15 @@ public class GameUp : MonoBehaviour {
         // screen on while no review is recorded. The count then restarts at 0.
         if (PlayerPrefs.GetString("Review") == "NotDone" && PlayerPrefs.GetInt("ReviewCount") > 2)
         {
-            GameObject popcontraol = Instantiate(GameC.popup);
+            GameObject pop = Instantiate(GameC.popup);
 
-            popcontraol.GetComponent<PopUp>().setPopUp("Do you like the game?",
+            pop.GetComponent<PopUp>().setPopUp("Do you like the game?",
                                                             "Please take a minute of your time to Review our game on the Google Playstore!",
                                                             "REVIEW",
                                                             "review");
             // Passing false keeps the popup's local UI layout instead of its world position when
             // it is parented under the menu.
-            popcontraol.gameObject.transform.SetParent(GameC.gameObject.transform, false);
+            pop.gameObject.transform.SetParent(GameC.gameObject.transform, false);
 
             PlayerPrefs.SetInt("ReviewCount", 0);
 

@@ -259,8 +259,8 @@ public class GunStoreUICnotroller : MonoBehaviour {
         bool _AnyItem = false;
         foreach (GunStoreController.GunStats _stats in GunStoreController.Instance.AllGunsStat)  //If any gun time is available then start
         {
-            float _InitailTime = GunStoreController.Instance.GetGunTime(_stats.GunName);
-            if (_InitailTime > 1)
+            float _InitialTime = GunStoreController.Instance.GetGunTime(_stats.GunName);
+            if (_InitialTime > 1)
             {
                 _AnyItem = true;
             }
@@ -394,10 +394,10 @@ public class GunStoreUICnotroller : MonoBehaviour {
         ItemName.text = "2 Grenade have been added into your inventory!";
         PurchaseTimeUp.SetActive(true);
     }
-    public void OpenPurchasePopUp(string GuName, string msg)
+    public void OpenPurchasePopUp(string GunName, string msg)
     {
         DisableAll();
-        ItemName.text = msg + " Purchases on " + GuName;
+        ItemName.text = msg + " Purchases on " + GunName;
         PurchaseTimeUp.SetActive(true);
     }
    /// <summary>

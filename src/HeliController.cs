@@ -10,10 +10,10 @@ public class HeliController : MonoBehaviour {
 	void Start () 
 	{
 		VahicleMove = GetComponent<SWS.splineMove> ();
-		StartCoroutine (SetInitialRefernces ());
+		StartCoroutine (SetInitialReferences ());
 	}
 
-	IEnumerator SetInitialRefernces()
+	IEnumerator SetInitialReferences()
 	{
 		// The helicopter holds still for VahicleStartTime seconds before following its spline.
 		yield return new WaitForSeconds (VahicleStartTime);

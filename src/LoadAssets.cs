@@ -42,14 +42,14 @@ public class LoadAssets : MonoBehaviour {
             doc.XmlResolver = null;
             doc.LoadXml(www.text);
 
-            int x = doc.SelectNodes("MoreGames/Android/Game").Count;
+            int gameCount = doc.SelectNodes("MoreGames/Android/Game").Count;
            
             // Arrays are sized to the game count before ProcessGames and InstantiateItem fill
             // them.
-            URL = new string[x];
-            Tex = new Texture2D[x];
-            IconImages= new Image[x];
-            OpenURL = new string[x];
+            URL = new string[gameCount];
+            Tex = new Texture2D[gameCount];
+            IconImages= new Image[gameCount];
+            OpenURL = new string[gameCount];
             ProcessIDS(doc.SelectNodes("MoreGames/FeaturedGame_Android"));
             // Must run before GetGamesLinks, which reads URL.
             ProcessGames(doc.SelectNodes("MoreGames/Android/Game"));
@@ -58,11 +58,11 @@ public class LoadAssets : MonoBehaviour {
             StartCoroutine("GetFeature", 0);
 
             // All items must exist first because GetGamesLinks writes into IconImages by index.
-            for (int i = 0; i < x; i++)
+            for (int i = 0; i < gameCount; i++)
             {
                 InstantiateItem();
             }
-            for (int i = 0; i < x; i++)
+            for (int i = 0; i < gameCount; i++)
             {
                  StartCoroutine("GetGamesLinks", i);
             }

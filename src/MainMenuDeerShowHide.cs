@@ -25,10 +25,10 @@ public class MainMenuDeerShowHide : MonoBehaviour {
 
 	public void ShowDeer()
 	{
-		StartCoroutine (dispalayWait ());
+		StartCoroutine (displayWait ());
 	}
 
-	IEnumerator dispalayWait()
+	IEnumerator displayWait()
 	{
 		// Waits 0.3 seconds before showing the model again; HideDeer acts immediately.
 		yield return new WaitForSeconds(0.3f);

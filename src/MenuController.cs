@@ -520,7 +520,7 @@ public class MenuController : MonoBehaviour
         }
     }
 
-    void DisablAll()
+    void DisableAll()
     {
         foreach (GameObject g in ObjectsOnCanvas)
         {
@@ -530,7 +530,7 @@ public class MenuController : MonoBehaviour
 
     void Enable3dObjects(string Menu)
     {
-        DisablAll();
+        DisableAll();
         // Menus not listed below show the object named "F_k", if there is one.
         string name = "F_k";
         switch (Menu)

@@ -287,9 +287,9 @@ public class ah_InGameController : MonoBehaviour {
         }
 
         // Int ranges exclude the max: bonus 25–49, score 50–74.
-        int randomBounus = Random.Range(25 , 50);
+        int randomBonus = Random.Range(25 , 50);
         int randomScore = Random.Range(50 , 75);
-        addScoreBonus(randomScore , randomBounus);
+        addScoreBonus(randomScore , randomBonus);
         yield return new WaitForSeconds(2);
         LoadingScreen("MainMenu");
         yield return null;
@@ -368,9 +368,9 @@ public class ah_InGameController : MonoBehaviour {
             }
         }
         // Bonus 75–149, score 100–249 on success.
-        int randomBounus = Random.Range(75 , 150);
+        int randomBonus = Random.Range(75 , 150);
         int randomScore = Random.Range(100 , 250);
-        addScoreBonus(randomScore , randomBounus);
+        addScoreBonus(randomScore , randomBonus);
         LoadingScreen("MainMenu");
         yield return null;
     }

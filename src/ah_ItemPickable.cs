@@ -5,7 +5,7 @@ using UnityEngine;
 /// it.
 /// </summary>
 public class ah_ItemPickable : MonoBehaviour {
-    private bool isColletected;
+    private bool isCollected;
     string ItemGame = string.Empty;
 
     void Start ( ) {
