@@ -32,12 +32,12 @@ public class DailyBonusUiController : MonoBehaviour {
 			//Active Rewrds according to current gift status of user
 			for (int i =0; i <7; i++) {
 				RewardImages[i].interactable = false;
-				RewardImages[i].gameObject.transform.GetChild(1).transform.gameObject.GetComponent<Text>().text = "X"+RewardAmount[i];
+				RewardImages[i].gameObject.transform.GetChild(1).gameObject.GetComponent<Text>().text = "X"+RewardAmount[i];
 			}
 			
 			if (GiftStatus != 0) {
 				for (int i =0; i < GiftStatus; i++) {
-					RewardImages[i].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+					RewardImages[i].gameObject.transform.GetChild(0).gameObject.SetActive(true);
 				}
 			}
 		}
@@ -55,13 +55,13 @@ public class DailyBonusUiController : MonoBehaviour {
 	//These functions are called when relative day is opened by hitting big chest button
 	public void  RewardCollected_Day1 (){
 		refCheckDailyBonus.RewardCollected(RewardAmount[0]);
-		RewardImages[0].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+		RewardImages[0].gameObject.transform.GetChild(0).gameObject.SetActive(true);
 		RewardImages[0].interactable = false;
 		ShowCoins_Effect_And_Sound(0);
 	}
 	public void  RewardCollected_Day2 (){
 		refCheckDailyBonus.RewardCollected(RewardAmount[1]);
-		RewardImages[1].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+		RewardImages[1].gameObject.transform.GetChild(0).gameObject.SetActive(true);
 		RewardImages[1].interactable = false;
 		ShowCoins_Effect_And_Sound(1);
 		if(AdsManager.Instance)
@@ -69,7 +69,7 @@ public class DailyBonusUiController : MonoBehaviour {
 	}
 	public void  RewardCollected_Day3 (){
 		refCheckDailyBonus.RewardCollected(RewardAmount[2]);
-		RewardImages[2].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+		RewardImages[2].gameObject.transform.GetChild(0).gameObject.SetActive(true);
 		RewardImages[2].interactable = false;
 		
 		ShowCoins_Effect_And_Sound(2);
@@ -78,7 +78,7 @@ public class DailyBonusUiController : MonoBehaviour {
 	}
 	public void  RewardCollected_Day4 (){
 		refCheckDailyBonus.RewardCollected(RewardAmount[3]);
-		RewardImages[3].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+		RewardImages[3].gameObject.transform.GetChild(0).gameObject.SetActive(true);
 		RewardImages[3].interactable = false;
 		ShowCoins_Effect_And_Sound(3);
 		if(AdsManager.Instance)
@@ -86,7 +86,7 @@ public class DailyBonusUiController : MonoBehaviour {
 	}
 	public void  RewardCollected_Day5 (){
 		refCheckDailyBonus.RewardCollected(RewardAmount[4]);
-		RewardImages[4].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+		RewardImages[4].gameObject.transform.GetChild(0).gameObject.SetActive(true);
 		RewardImages[4].interactable = false;
 		ShowCoins_Effect_And_Sound(4);
 		if(AdsManager.Instance)
@@ -94,7 +94,7 @@ public class DailyBonusUiController : MonoBehaviour {
 	}
 	public void  RewardCollected_Day6 (){
 		refCheckDailyBonus.RewardCollected(RewardAmount[5]);
-		RewardImages[5].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+		RewardImages[5].gameObject.transform.GetChild(0).gameObject.SetActive(true);
 		RewardImages[5].interactable = false;
 		
 		ShowCoins_Effect_And_Sound(5);
@@ -103,7 +103,7 @@ public class DailyBonusUiController : MonoBehaviour {
 	}
 	public void  RewardCollected_Day7 (){
 		refCheckDailyBonus.RewardCollected(RewardAmount[6]);
-		RewardImages[6].gameObject.transform.GetChild(0).transform.gameObject.SetActive(true);
+		RewardImages[6].gameObject.transform.GetChild(0).gameObject.SetActive(true);
 		RewardImages[6].interactable = false;
 		ShowCoins_Effect_And_Sound(6);
 		if(AdsManager.Instance)
